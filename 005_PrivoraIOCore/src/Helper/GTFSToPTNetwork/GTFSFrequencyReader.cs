@@ -1,0 +1,78 @@
+using Privora.IO.Contract.CIF.Lite;
+using Privora.IO.Contract.Model;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using GTFS;
+using PointMap;
+
+namespace Privora.IO.Core.Helper.GTFSToPTNetwork
+{
+    /// <summary>
+    /// Read Frequencies.txt file
+    /// Left assumption that trips inside frequencies.txt file are in trips.txt file also
+    /// </summary>
+    public class GTFSFrequencyReader : GTFSReaderBase
+    {
+        public GTFSFrequencyReader(GTFSReaderData gtfsReaderData)
+            : base(gtfsReaderData)
+        {
+        }
+
+        public Tuple<IEnumerable<TripHeader>, IEnumerable<TripTime>> GetTripHeadersTripTimesByFrequencies(int routeHeaderId,
+            GTFS.Entities.Trip trip, IList<TripTime> tripTimes, DateTime startDate, DateTime endDate)
+        {            
+            // A trip may have several frequency rows; each expands separately and all copies are
+            // collected.
+            var frequencies = GtfsFeed.Frequencies.Where(x => x.TripId == trip.Id);
+            var tripHeaders = new List<TripHeader>();
+            var tripTimesResult = new List<TripTime>();
+            foreach (var frequencyInfo in frequencies)
+            {
+                double startTime = TimeSpan.Parse(frequencyInfo.StartTime).TotalSeconds; //In seconds
+                double endTime = TimeSpan.Parse(frequencyInfo.EndTime).TotalSeconds; //In seconds
+                int freqInSeconds = Int32.Parse(frequencyInfo.HeadwaySecs);
+                // Both ends of the window are inclusive: start 06:00, end 07:00 and headway 1800
+                // give departures at 06:00, 06:30 and 07:00.
+                for (double timeSeconds = startTime; timeSeconds <= endTime; timeSeconds += freqInSeconds)
+                {
+                    TimeSpan firstStopDepartureTime = GetTimeSpanFromString(tripTimes.First().DepartureTime.ToString(CultureInfo.InvariantCulture));
+                    TimeSpan subtract = TimeSpan.FromSeconds(timeSeconds).Subtract(firstStopDepartureTime);
+                    // Offsets under one second are skipped, so no copy is made at or before the
+                    // template trip's own first departure.
+                    if (subtract.TotalSeconds < 1) continue;
+                    // Each generated departure gets its own header built from the GTFS trip.
+                    var tripHeader = GTFSTripReader.GetTripHeader(trip, routeHeaderId, 
+                        GetVehicleType(trip.RouteId), startDate, endDate, GTFSReaderData);
+                    tripHeaders.Add(tripHeader);                                          
+                    // The template times are cloned so shifting them never changes the caller's
+                    // list, which is reused for every departure.
+                    UpdateTimes(tripTimes.Clone().ToList(), subtract, tripHeader, tripTimesResult);                   
+                }
+            }
+            return new Tuple<IEnumerable<TripHeader>, IEnumerable<TripTime>>(tripHeaders, tripTimesResult);
+        }
+
+        private static void UpdateTimes(IEnumerable<TripTime> copiedTripTimes,
+     TimeSpan subtract, TripHeader copyOfTripHeader, List<TripTime> tripTimesResult)
+        {
+            foreach (var copiedTripTime in copiedTripTimes)
+            {
+                copiedTripTime.ArrivalTime = GetTime(copiedTripTime.ArrivalTime, subtract);
+                copiedTripTime.DepartureTime = GetTime(copiedTripTime.DepartureTime, subtract);
+                // Links every shifted time to the header created for this departure.
+                copiedTripTime.TripHeaderId = copyOfTripHeader.TripHeaderId;
+                tripTimesResult.Add(copiedTripTime);
+            }
+        }
+
+        private static int GetTime(int time, TimeSpan subtract)
+        {
+            // Times are integers that round-trip through a time string; e.g. an offset of 30
+            // minutes moves 0815 to 0845, assuming that format.
+            return Convert.ToInt32(GetTimeSpanFromString(time.ToString(CultureInfo.InvariantCulture))
+                .Add(subtract).ToStringTime());
+        } 
+    }
+}

@@ -1,0 +1,10 @@
+namespace Core.Contract.Spitfire.DataTransferObjects
+{
+    public enum SpitfireType
+    {
+        Origin,
+        Destination,
+        RoadNetwork,
+        PTNetwork,
+    }
+}
