@@ -1,0 +1,7 @@
+namespace PointMap.Interfaces
+{
+    public interface IShadowCopy<T>
+    {
+        T ShadowCopy();
+    }
+}
