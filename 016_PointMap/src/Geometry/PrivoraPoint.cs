@@ -14,10 +14,10 @@ namespace PointMap.Geometry
         public bool Is3D { get; set; }
 
         /// <summary>
-        /// The coordinates are formatted with the current culture, so a decimal comma can appear
-        /// inside the WKT text.
+        /// The coordinates are formatted with the invariant culture, so the WKT text always uses a
+        /// decimal point.
         /// </summary>
-        public string LocationWKT => !Is3D? $"Point({XCoord} {YCoord})" : $"Point({XCoord} {YCoord} {Z})";
+        public string LocationWKT => !Is3D? FormattableString.Invariant($"Point({XCoord} {YCoord})") : FormattableString.Invariant($"Point({XCoord} {YCoord} {Z})");
 
         public PrivoraPoint()
         {
@@ -168,8 +168,8 @@ namespace PointMap.Geometry
             var r2 = Math.Sqrt(secondVertex.XCoord * secondVertex.XCoord + secondVertex.YCoord * secondVertex.YCoord + secondVertex.Z * secondVertex.Z);
             var unitP2 = new PrivoraPoint(secondVertex.XCoord / r2, secondVertex.YCoord / r2, secondVertex.Z / r2);
 
-            // Rounding can push the dot product slightly past ±1, in which case Acos returns NaN.
-            var output = Math.Acos(unitP1.XCoord * unitP2.XCoord + unitP1.YCoord * unitP2.YCoord + unitP1.Z * unitP2.Z);
+            // Rounding can push the dot product slightly past ±1, so it is clamped before Acos.
+            var output = Math.Acos(Math.Clamp(unitP1.XCoord * unitP2.XCoord + unitP1.YCoord * unitP2.YCoord + unitP1.Z * unitP2.Z, -1, 1));
             return inDegree ? output * 180 / Math.PI : output;
         }
 

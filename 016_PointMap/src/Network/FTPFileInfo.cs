@@ -1,5 +1,6 @@
 using System;
-using System.Linq;
+using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace PointMap.Network
 {
@@ -47,27 +48,42 @@ namespace PointMap.Network
             // drwxr-xr-x 2 ftp ftp           0 Sep 01 17:48 4096 F1
             // drwxr-xr-x 2 ftp ftp           0 Sep 09 08:15 TEST
 
-            var split = rawInfo.Split(new[]
-            {
-                ' '
-            });
-            // Splitting on single spaces keeps the empty entries from runs of spaces, so the field
-            // indices below depend on the exact column padding of the listing.
-            if (split.Count() < 18)
+            // 04-20-16  01:10PM             23562507 XA0001.tif   (DOS/IIS style)
+            // 09-01-16  05:48PM       <DIR>          F1
+
+            // Fields are separated by runs of spaces, so the column padding does not matter; the
+            // name is the rest of the line and may hold spaces.
+            var unix = UnixLine.Match(rawInfo);
+            var match = unix.Success ? unix : DosLine.Match(rawInfo);
+            if (!match.Success)
                 throw new Exception("Wrong FTP File Info.");
 
-            // An empty field 16 marks the year-style layout, where the name sits at index 18;
-            // otherwise it is at index 17.
-            Name = string.IsNullOrEmpty(split[16]) ? split[18] : split[17];
+            Name = match.Groups["name"].Value;
 
-            // A size field that does not parse leaves Size at zero instead of throwing.
-            Int64.TryParse(split[13], out var size);
+            // A directory (<DIR>) has no size, so Size stays at zero.
+            Int64.TryParse(match.Groups["size"].Value, out var size);
 
             Size = size;
 
             // 20 Apr 2016, 1.10
             // 02 Sep 09:49
-            LastChange = $"{split[15]}-{split[14]}-{(string.IsNullOrEmpty(split[16]) ? split[17] : $"{DateTime.Now.Year}, {split[16]}")}";
+            if (unix.Success)
+            {
+                var time = unix.Groups["time"].Value;
+                LastChange = $"{unix.Groups["day"].Value.PadLeft(2, '0')}-{unix.Groups["month"].Value}-{(time.Contains(':') ? $"{DateTime.Now.Year}, {time}" : time)}";
+            }
+            else
+            {
+                var date = DateTime.ParseExact($"{match.Groups["date"].Value} {match.Groups["time"].Value}", new[] { "MM-dd-yy h:mmtt", "MM-dd-yyyy h:mmtt", "MM-dd-yy H:mm", "MM-dd-yyyy H:mm" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
+                LastChange = date.ToString("dd-MMM-yyyy, HH:mm", CultureInfo.InvariantCulture);
+            }
         }
+
+        // Permissions, then links/owner/group (any of them may be missing), size, month, day,
+        // time or year, name.
+        private static readonly Regex UnixLine = new Regex(@"^[-dlbcps][-rwxsStT]{9}\S*\s+(?:.*?\s+)?(?<size>\d+)\s+(?<month>[A-Za-z]{3})\s+(?<day>\d{1,2})\s+(?<time>\d{1,2}:\d{2}|\d{4})\s+(?<name>.+)$");
+
+        // Date, time, <DIR> or size, name.
+        private static readonly Regex DosLine = new Regex(@"^(?<date>\d{2}-\d{2}-\d{2,4})\s+(?<time>\d{1,2}:\d{2}(?:[AP]M)?)\s+(?:<DIR>|(?<size>\d+))\s+(?<name>.+)$", RegexOptions.IgnoreCase);
     }
 }
