@@ -20,12 +20,11 @@ namespace Core.Themes.Helper
                 }));
 
         /// <summary>
-        /// The default metadata is null while the getter casts to bool, so reading an unset value
-        /// throws.
+        /// False unless set.
         /// </summary>
         public static readonly DependencyProperty IsOpenedProperty =
             DependencyProperty.RegisterAttached("IsOpened", typeof (bool), typeof (GalleryItemAssist),
-                new PropertyMetadata(null));
+                new PropertyMetadata(false));
 
         public static readonly DependencyProperty OpenedItemProperty =
             DependencyProperty.RegisterAttached("OpenedItem", typeof (object), typeof (GalleryItemAssist),

@@ -15,9 +15,7 @@ namespace Core.Themes.Helper
             "OffContent", typeof(FrameworkElement), typeof(ToggleContentAssist), new PropertyMetadata(default(FrameworkElement)));
 
         /// <summary>
-        /// Holds which dependency property receives the on or off content. It is registered as
-        /// DependencyProperty, but the getter below casts to FrameworkElement, so a stored value
-        /// fails that cast.
+        /// Holds which dependency property receives the on or off content.
         /// </summary>
         public static readonly DependencyProperty ContentPropertyProperty = DependencyProperty.RegisterAttached(
             "ContentProperty", typeof(DependencyProperty), typeof(ToggleContentAssist), new PropertyMetadata(default(DependencyProperty)));
@@ -41,9 +39,9 @@ namespace Core.Themes.Helper
             element.SetValue(OffContentProperty, value);
         }
 
-        public static FrameworkElement GetContentProperty(DependencyObject element)
+        public static DependencyProperty GetContentProperty(DependencyObject element)
         {
-            return (FrameworkElement)element.GetValue(ContentPropertyProperty);
+            return (DependencyProperty)element.GetValue(ContentPropertyProperty);
         }
 
         public static void SetContentProperty(DependencyObject element, object value)
