@@ -1,6 +1,5 @@
 using System;
 using Core.Common.Enumerations;
-using Core.Common.Extensions;
 
 namespace Core.Contract.ImportingSources
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Core.Common.Enumerations;
-using Core.Common.Extensions;
 using Core.Contract.Helpers;
 
 namespace Core.Contract.ImportingSources

@@ -1,4 +1,3 @@
-using Core.Common.Constants;
 using Core.Common.Enumerations;
 using Core.Contract.Interfaces.Spitfire;
 using System;

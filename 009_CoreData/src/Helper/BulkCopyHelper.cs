@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using Core.Common.Constants;
 using Core.Contract;
 using Core.Contract.Interfaces.Spitfire;
 using Core.Data.EntityFramework.Contexts;

@@ -1,4 +1,3 @@
-using Core.Common.Constants;
 using Core.Contract;
 using Core.Contract.Entities;
 using Core.Contract.Spitfire;
