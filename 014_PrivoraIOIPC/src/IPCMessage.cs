@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text;
 
 using NetMQ;
 
@@ -27,7 +28,9 @@ namespace Privora.IO.IPC
                     return new NetMQFrame(String.Empty);
                 }
 
-                return new NetMQFrame(Text);
+                // NetMQ's own default is ASCII, which turns sheet or column names such as "Fare £"
+                // into '?'; both ends read the frame as UTF-8.
+                return new NetMQFrame(Text, Encoding.UTF8);
             }
         }
 
@@ -56,8 +59,9 @@ namespace Privora.IO.IPC
             // Frames are read by position in the order ConvertToNetMQMessage appends them:
             // command, text, payload.
             this.Command = (Commands)msg[0].ConvertToInt32();
-            this.Text = msg[1].ConvertToString();
+            this.Text = msg[1].ConvertToString(Encoding.UTF8);
             this.Payload = msg[2].ToByteArray(false);
+            this.PayloadSize = this.Payload.Length;
         }
 
         public NetMQMessage ConvertToNetMQMessage()
@@ -80,7 +84,8 @@ namespace Privora.IO.IPC
 
     /// <summary>
     /// Each command travels as its Int32 value, so reordering or inserting members changes its
-    /// meaning for peers.
+    /// meaning for peers. The client (ProxyOLEDDataReader) and the server (OLEDBProxy) name the
+    /// same values differently, so their names are aliases of the values below.
     /// </summary>
     public enum Commands
     {        
@@ -91,7 +96,20 @@ namespace Privora.IO.IPC
         Columns,
         Data,
         Exception,
-        GoodBye
+        GoodBye,
+
+        None = Hello,
+        ExecuteQuery = Query,
+        ExecuteScalar = Scalar,
+        GetScalarValue = Scalar,
+        GetDataHolderName = Tables,
+        GetDataHoldersNames = Tables,
+        GetColumnsNames = Columns,
+        SendFile = Data,
+        QueryResult = Data,
+        Error = Exception,
+        ServerError = Exception,
+        Done = GoodBye
     }
 
 }

@@ -59,6 +59,7 @@ namespace Privora.IO.Contract.CIF.Lite
             AutomaticDoors = accessVehicleEquipment.AutomaticDoors;
             SuitableFor = accessVehicleEquipment.SuitableFor;
             AssistanceNeeded = accessVehicleEquipment.AssistanceNeeded;
+            AssistedBoardingLocation = accessVehicleEquipment.AssistedBoardingLocation;
             GuideDogsAllowed = accessVehicleEquipment.GuideDogsAllowed;
             Name = accessVehicleEquipment.Name;
 

@@ -118,7 +118,7 @@ namespace Privora.IO.Contract.Model.TXC_PTI
             List<string> operatorStops = new List<string>();
 
             operatorStops.AddRange(JourneyPatternSections.Select(j => j.JourneyPatternTimingLinks).SelectMany(jptLinks => jptLinks, (jptLinks, jptLink) => new { jptLinks, jptLink }).SelectMany(a => a.jptLink.Froms, (a, from) => from.StopPointRef));
-            operatorStops.AddRange(JourneyPatternSections.Select(j => j.JourneyPatternTimingLinks).SelectMany(jptLinks => jptLinks, (jptLinks, jptLink) => new { jptLinks, jptLink }).SelectMany(a => a.jptLink.Froms, (a, from) => from.StopPointRef));
+            operatorStops.AddRange(JourneyPatternSections.Select(j => j.JourneyPatternTimingLinks).SelectMany(jptLinks => jptLinks, (jptLinks, jptLink) => new { jptLinks, jptLink }).SelectMany(a => a.jptLink.Tos, (a, to) => to.StopPointRef));
             operatorStops.AddRange(RouteSections.Select(j => j.RouteLinks).SelectMany(jptLinks => jptLinks, (jptLinks, jptLink) => new { jptLinks, jptLink }).SelectMany(a => a.jptLink.Tos, (a, to) => to.StopPointRef));
             operatorStops.AddRange(RouteSections.Select(j => j.RouteLinks).SelectMany(jptLinks => jptLinks, (jptLinks, jptLink) => new { jptLinks, jptLink }).SelectMany(a => a.jptLink.Froms, (a, from) => from.StopPointRef));
 

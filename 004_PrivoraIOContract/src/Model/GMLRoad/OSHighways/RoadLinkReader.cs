@@ -80,11 +80,11 @@ namespace Privora.IO.Contract.Model.GMLRoad.OSHighways
                     link.Name = roadLinkFm.RoadLink.roadName;
                     link.Length = Convert.ToDecimal(roadLinkFm.RoadLink.length.First().Value);
 
-                    // formOfWay values that do not name a RoadNature leave LinkDescription unset
-                    // instead of throwing.
-                    if (Enum.IsDefined(typeof(RoadNature), roadLinkFm.RoadLink.formOfWay))
+                    // formOfWay values that do not name a RoadNature (once spaces are removed) leave
+                    // LinkDescription unset instead of throwing.
+                    if (Enum.IsDefined(typeof(RoadNature), roadLinkFm.RoadLink.formOfWay.RemoveSpaceAndExtraCharacters()))
                     {
-                        link.LinkDescription = (RoadNature)Enum.Parse(typeof(RoadNature), roadLinkFm.RoadLink.formOfWay);
+                        link.LinkDescription = (RoadNature)Enum.Parse(typeof(RoadNature), roadLinkFm.RoadLink.formOfWay.RemoveSpaceAndExtraCharacters());
                     }
 
                     link.Type = CastRouteHierarchyOrRoadClassification(roadLinkFm.RoadLink.routeHierarchy, roadLinkFm.RoadLink.roadClassification);
