@@ -91,8 +91,8 @@ public class HotObject : HotModel, IHotDisposer
 
     public override bool Equals(object obj)
     {
-        // Equality looks only at Id and life times. History is not compared.
-        return Equals(obj as HotObject, x => x.Id == Id && x.LifeTracker.Equals(LifeTracker));
+        // Equality looks only at type, Id and life times. History is not compared.
+        return obj is HotObject x && x.GetType() == GetType() && x.Id == Id && x.LifeTracker.Equals(LifeTracker);
     }
 
     public override int GetHashCode()

@@ -52,9 +52,9 @@ namespace Privora.Corelib.Common.HotBase
         #region Overrides
 
         /// <summary>
-        /// Equality is by Name only; the id from the base type is not compared.
+        /// Equality is by type and Name only; the id from the base type is not compared.
         /// </summary>
-        public override bool Equals(object obj) => this.Equals<HotService>(obj as HotService, x => x.Name == Name);
+        public override bool Equals(object obj) => obj is HotService x && x.GetType() == GetType() && x.Name == Name;
 
         public override int GetHashCode() => base.GetHashCode();
         

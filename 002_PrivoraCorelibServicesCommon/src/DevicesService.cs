@@ -16,11 +16,11 @@ namespace Privora.Corelib.Services.Common
         /// <summary>
         /// Default constructor
         /// </summary>
-        public DevicesService() : base(nameof(DevicesService), enableTracing: true)
+        public DevicesService() : base(nameof(DevicesService), historyEnabled: true)
         {
             // Use default settings.
             Devices = new Hardware.Info.HardwareInfo();
-            LogHistoryAnyway($"{nameof(DevicesService)} initialized.", HistoryLogLevel.Message);
+            LogHistoryAnyway($"{nameof(DevicesService)} initialized.", HistoryLogLevel.Information);
         }
 
         /// <summary>
@@ -28,17 +28,23 @@ namespace Privora.Corelib.Services.Common
         /// </summary>
         /// <param name="useAsteriskInWMI">Use asterisk symbol (*) to shorten the WMI query (faster)</param>
         /// <param name="timeoutInWMI">Used to cap default WMI query timeout</param>
-        public DevicesService(bool useAsteriskInWMI = true, TimeSpan? timeoutInWMI = null) : base(nameof(DevicesService), enableTracing: true)
+        public DevicesService(bool useAsteriskInWMI = true, TimeSpan? timeoutInWMI = null) : base(nameof(DevicesService), historyEnabled: true)
         {
             // Passing null for timeoutInWMI leaves the timeout choice to HardwareInfo.
             Devices = new Hardware.Info.HardwareInfo(useAsteriskInWMI, timeoutInWMI);
-            LogHistoryAnyway($"Devices initialized.", HistoryLogLevel.Message);
+            LogHistoryAnyway($"Devices initialized.", HistoryLogLevel.Information);
         }
 
         /// <summary>
         /// Gets or sets the devices
         /// </summary>
         private HardwareInfo Devices { get; set; }
+
+        /// <summary>
+        /// Host that <see cref="IsInternetAvailableAsync"/> pings; a setting so that tests and
+        /// tries can point it at this machine.
+        /// </summary>
+        public string InternetCheckHost { get; set; } = "www.google.com";
 
         /// <summary>
         /// Releases the devices
@@ -49,7 +55,7 @@ namespace Privora.Corelib.Services.Common
             // refuses further access.
             base.DisposeManaged();
             Devices = null;
-            LogHistoryAnyway("Devices disposed.", HistoryLogLevel.Message);
+            LogHistoryAnyway("Devices disposed.", HistoryLogLevel.Information);
         }
 
         /// <summary>
@@ -324,7 +330,7 @@ namespace Privora.Corelib.Services.Common
             // unreachable host.
             try
             {
-                return await PingAsync("www.google.com");
+                return await PingAsync(InternetCheckHost);
             }
             catch { }
             return false;

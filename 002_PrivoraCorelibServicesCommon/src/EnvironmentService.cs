@@ -26,9 +26,9 @@ namespace Privora.Corelib.Services.Common
         /// <summary>
         /// Default constructor to create instance of <see cref="EnvironmentService"/>
         /// </summary>
-        public EnvironmentService() : base(nameof(EnvironmentService), enableTracing: true)
+        public EnvironmentService() : base(nameof(EnvironmentService), historyEnabled: true)
         {
-            LogHistoryAnyway($"{nameof(EnvironmentService)} initialized.", HistoryLogLevel.Message);
+            LogHistoryAnyway($"{nameof(EnvironmentService)} initialized.", HistoryLogLevel.Information);
         }
 
         /// <summary>
@@ -172,9 +172,9 @@ namespace Privora.Corelib.Services.Common
                 // The buffer capacity of 260 characters is the classic Windows MAX_PATH limit that
                 // this shell function writes into.
                 StringBuilder lpszPath = new StringBuilder(260);
-                // The SystemX86 folder id is what this method passes to get its result; the native
-                // call's return value is ignored, so a failed call yields an empty string.
-                SHGetSpecialFolderPath(IntPtr.Zero, lpszPath, (int)Environment.SpecialFolder.SystemX86, false);
+                // The native System folder id gives System32; the native call's return value is
+                // ignored, so a failed call yields an empty string.
+                SHGetSpecialFolderPath(IntPtr.Zero, lpszPath, (int)Environment.SpecialFolder.System, false);
                 return lpszPath.ToString();
             }
             return null;
@@ -186,9 +186,9 @@ namespace Privora.Corelib.Services.Common
         /// <returns></returns>
         public string GetX86SystemDirectory()
         {
-            // Environment.SystemDirectory reflects the running process, so in a 64-bit process
-            // this is the native system folder, not a 32-bit one.
-            return Environment.SystemDirectory;
+            // SystemX86 is SysWOW64 on 64-bit Windows and System32 on 32-bit Windows; it is empty
+            // off Windows.
+            return Environment.GetFolderPath(Environment.SpecialFolder.SystemX86);
         }
 
         /// <summary>

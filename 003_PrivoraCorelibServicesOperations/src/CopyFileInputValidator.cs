@@ -1,4 +1,5 @@
 using System.IO;
+using FluentValidation;
 using Privora.Corelib.Common.HotBase.Validators;
 
 namespace Privora.Corelib.Services.Operations

@@ -99,6 +99,7 @@ namespace Privora.TRACC.Services.RequirementsChecker
                         if (output.Contains("SQL Server Express LocalDB Command Line Tool"))
                         {
                             CheckerProgress = ReportCompleted("Engine is installed.");
+                            result = true;
                         }
                         else
                         {

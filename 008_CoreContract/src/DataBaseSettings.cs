@@ -25,9 +25,9 @@ namespace Core.Contract {
         {
             switch (dataBaseType) {
                 case DataBaseType.SQLExpress:
-                    return ConfigurationManager.ConnectionStrings["SpitContextSQLExpress"].ConnectionString;
+                    return ConfigurationManager.ConnectionStrings["SpitContextSQLExpress"]?.ConnectionString;
                 case DataBaseType.LocalDB:
-                    return ConfigurationManager.ConnectionStrings["SpitContextLocalDB"].ConnectionString;
+                    return ConfigurationManager.ConnectionStrings["SpitContextLocalDB"]?.ConnectionString;
                 default:
                     return string.Empty;
             }

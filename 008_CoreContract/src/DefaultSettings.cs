@@ -1,5 +1,5 @@
 using Core.Contract.Interfaces.Spitfire;
-using Core.Contract.Setting;
+using WMSMapSetting = Core.Contract.Setting.WMSMapSetting;
 using StructureMap;
 using System;
 using System.ComponentModel;

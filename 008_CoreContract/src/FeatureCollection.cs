@@ -5,8 +5,10 @@ using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
 using ThinkGeo.Core;
+using PointShape = ThinkGeo.Core.PointShape;
 using PointMap;
 using Core.Common.Enumerations;
+using Core.Contract.Extensions;
 using Core.Contract.Helpers;
 using Core.Contract.Properties;
 

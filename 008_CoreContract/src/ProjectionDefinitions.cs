@@ -1,4 +1,4 @@
-using Core.Contract.Setting;
+using WMSMapSetting = Core.Contract.Setting.WMSMapSetting;
 using ThinkGeo.Core;
 
 namespace Core.Contract

@@ -36,6 +36,15 @@ namespace Privora.Corelib.Common.HotBase.Validators
         }
 
         /// <summary>
+        /// Same test as ShouldNotBeNullOrWhitespace, the way FluentValidation's NotEmpty treats
+        /// strings.
+        /// </summary>
+        public static IRuleBuilderOptions<T, string> NotEmptyString<T>(this IRuleBuilder<T, string> ruleBuilder, string message = ValidationMessages.ShouldNotBeNullOrWhitespace)
+        {
+            return ruleBuilder.ShouldNotBeNullOrWhitespace(message);
+        }
+
+        /// <summary>
         /// Fails on null, empty, or text made only of whitespace.
         /// </summary>
         public static IRuleBuilderOptions<T, string> ShouldNotBeNullOrWhitespace<T>(this IRuleBuilder<T, string> ruleBuilder, string message = ValidationMessages.ShouldNotBeNullOrWhitespace)

@@ -6,9 +6,9 @@ namespace Core.Contract.Converters
 {
 	public class AutoMapperConverters
 	{
-		public class GeomtryTypeConverter : TypeConverter<string, SqlGeometry>
+		public class GeomtryTypeConverter : ITypeConverter<string, SqlGeometry>
 		{
-			protected override SqlGeometry ConvertCore(string source)
+			public SqlGeometry Convert(string source, SqlGeometry destination, ResolutionContext context)
 			{
 				// Parsing rules, including null and malformed text, come from ToSqlGeometry.
 				return source.ToSqlGeometry();

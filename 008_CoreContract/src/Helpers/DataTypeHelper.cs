@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Core.Common.Enumerations;
 using ThinkGeo.Core;
+using PointShape = ThinkGeo.Core.PointShape;
 
 namespace Core.Contract.Helpers
 {

@@ -3,6 +3,7 @@ using System.IO;
 using Core.Common.Enumerations;
 using Core.Contract.Exceptions;
 using ThinkGeo.Core;
+using PointShape = ThinkGeo.Core.PointShape;
 
 namespace Core.Contract.Helpers
 {

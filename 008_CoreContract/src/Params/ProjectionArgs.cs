@@ -1,5 +1,4 @@
 using System;
-using Core.Contract.Data;
 
 namespace Core.Contract.Params
 {

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Core.Common.Enumerations;
-using Core.Contract.Serve;
 using Core.Data.Contract.Entities;
 using DataAnnotationsExtensions;
 using PointMap.Helpers;
@@ -650,7 +649,7 @@ namespace Core.Contract.Spitfire
             base.Initiate(ptNetworkId);
 
             IEnumerable<DRTServiceContract> drtServices =
-                PTNetworkService.SearchService(new DRTServiceContract { PTNetworkId = ptNetworkId }).Cast<DRTServiceContract>();
+                PTNetworkService.SearchService(new DRTServiceContract { PTNetworkId = ptNetworkId }, ServiceType.DRT).Cast<DRTServiceContract>();
             foreach (DRTServiceContract drtService in drtServices.Where(s => !s.Suspend))
             {
                 DRTServices.Add(new SelectionItem<DRTServiceContract>(drtService));

@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using Privora.IO.Contract.CIF.Lite;
 using Core.Common.Enumerations;
 using Core.Contract;
-using Core.Contract.Interfaces.LA;
 using GalaSoft.MvvmLight.CommandWpf;
 using PointMap.Helpers;
 

@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using Privora.IO.Contract.CIF.Lite;
 using Core.Common.Enumerations;
 using Core.Contract;
-using Core.Contract.Interfaces.LA;
 
 namespace Core.Contract.Spitfire
 {

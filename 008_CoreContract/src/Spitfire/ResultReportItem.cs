@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Common.Enumerations;
-using PointMap.Extensions;
 using Core.Data.Contract.Entities;
 using Spitfire.Contract;
 
@@ -83,9 +82,8 @@ namespace Core.Contract.Spitfire
             double[] breakDownTimes = new double[Enum.GetValues(typeof(JourneyType)).Length - 1];
             foreach (JourneyBreakDown breakDown in JourneyBreakDowns)
             {
-                // When several breakdowns share a type, the last one wins; the times are not
-                // summed.
-                breakDownTimes[(int)breakDown.JourneyType - 1] = breakDown.JourneyTime;
+                // Legs of one type (two walks, two rides) are summed.
+                breakDownTimes[(int)breakDown.JourneyType - 1] += breakDown.JourneyTime;
             }
 
             // Joined as a","b with no outer quotes, which assumes the CSV writer wraps the whole

@@ -77,11 +77,11 @@ namespace Core.Contract.Spitfire
                 // The value must not be null, because its restrictions are read here.
                 if (_roadNetworkFeatureContract.RoadNetworkFeatureRestrictions != null)
                 {
-                    Mapper.CreateMap<RoadNetworkFeatureRestrictionContract, RoadNetworkFeatureRestrictionPropertiesModel>();
+                    var mapper = new MapperConfiguration(c => c.CreateMap<RoadNetworkFeatureRestrictionContract, RoadNetworkFeatureRestrictionPropertiesModel>()).CreateMapper();
                     // OneWay restrictions are left out. Only the other instructions appear in the
                     // editable list.
                     var items = _roadNetworkFeatureContract.RoadNetworkFeatureRestrictions.Where(r => r.Instruction.Value != (int)RoadNetworkFeatureRestrictionParameter.Instruction.OneWay);
-                    NotOneWayRestrictions = Mapper.Map<IEnumerable<RoadNetworkFeatureRestrictionContract>, ObservableCollection<RoadNetworkFeatureRestrictionPropertiesModel>>(items);
+                    NotOneWayRestrictions = mapper.Map<IEnumerable<RoadNetworkFeatureRestrictionContract>, ObservableCollection<RoadNetworkFeatureRestrictionPropertiesModel>>(items);
                     foreach (var restriction in NotOneWayRestrictions)
                     {
                         // NeighboursRoadLinks is read at the moment of assignment, so set it

@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Windows;
 using Privora.IO.Contract.CIF.Lite;
 using Core.Common.Enumerations;
-using Core.Contract.ValidationAttribute;
 using DataAnnotationsExtensions;
 using GalaSoft.MvvmLight.CommandWpf;
 using PointMap.Helpers;

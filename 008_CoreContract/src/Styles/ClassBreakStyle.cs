@@ -53,5 +53,20 @@ namespace Core.Contract.Styles
         }
 
         #endregion Public Properties
+
+        public override void CopyFromStyleProperty(Style source, string propertyName)
+        {
+            var classBreakStyle = source as ClassBreakStyle;
+            if (classBreakStyle == null) { throw new ArgumentException("Source style must be of type ClassBreakStyle", nameof(source)); }
+            switch (propertyName)
+            {
+                case nameof(Column):
+                    Column = classBreakStyle.Column;
+                    break;
+                case nameof(ClassBreaks):
+                    ClassBreaks = classBreakStyle.ClassBreaks;
+                    break;
+            }
+        }
     }
 }
