@@ -46,7 +46,7 @@ namespace Privora.Corelib.Services.Operations
                             var progressToken = progressCancellation.Token;
                             // Poller checks the destination length every 50 ms and reports
                             // percent; e.g. 512 of 2048 bytes gives 25.
-                            var checkDestinationFileStatusTask = new Task(async () =>
+                            var checkDestinationFileStatusTask = Task.Run(async () =>
                             {
                                 var destinationFilePath = input.DestinationFilePath;
 
@@ -74,8 +74,7 @@ namespace Privora.Corelib.Services.Operations
                                             $"Checking copy progress failed due to: {exception.GetType().Name} -> {exception.Message}");
                                     }
                                 }
-                            }, token);
-                            checkDestinationFileStatusTask.Start(TaskScheduler.Current);
+                            });
 
                             try
                             {
@@ -91,7 +90,9 @@ namespace Privora.Corelib.Services.Operations
                                 progressCancellation.Cancel();
                                 progressCancellation.Dispose();
                             }
-                            checkDestinationFileStatusTask.Dispose();
+                            // The poller ends once cancelled; waiting for it keeps a late report from
+                            // following the final one.
+                            await checkDestinationFileStatusTask;
 
                             // Success means the destination exists and its length equals the
                             // source's.

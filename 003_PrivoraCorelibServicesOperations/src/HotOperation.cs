@@ -32,7 +32,7 @@ namespace Privora.Corelib.Services.Operations
             _lastProgress = new OperationProgress(OperationState.None, 0, 0, null);
         }
 
-        public bool CanOverrideState { get; }
+        protected bool CanOverrideState { get; }
 
         /// <summary>
         /// A default service is made for operations created with new; the container's property

@@ -24,10 +24,7 @@ namespace Privora.Corelib.Services.Operations
                     && x.To == To
                     && x.Feedback.Equals(Feedback);
 
-                var areNotEqual = from a in x.Attachments
-                                  from b in Attachments
-                                  where a.Equals(b)
-                                  select a;
+                var areNotEqual = x.Attachments.Except(Attachments).Union(Attachments.Except(x.Attachments));
 
                 return basicEqual && areNotEqual.Any() == false;
             });

@@ -50,11 +50,10 @@ namespace Privora.Corelib.Services.Operations
 						var message = ParseProcessExitCode(process.ExitCode);
 						// Only exit code 0 reads as "completed". Every other code reads as
 						// "failed", including 1641 and 3010, which the table below describes as
-						// reboot cases. ReportCompleted is used in both branches.
-						result.Progress = ReportCompleted(process.ExitCode == 0
-							? $"{input.Category} installation completed with exit code {process.ExitCode} ({message})"
-							: $"{input.Category} installation failed with exit code {process.ExitCode} ({message})"
-						);
+						// reboot cases.
+						result.Progress = process.ExitCode == 0
+							? ReportCompleted($"{input.Category} installation completed with exit code {process.ExitCode} ({message})")
+							: ReportInternalFailureOccured($"{input.Category} installation failed with exit code {process.ExitCode} ({message})");
 					}
 				}
 				catch (Exception x) { result.Progress = ReportException(x); }

@@ -14,10 +14,7 @@ namespace Privora.Corelib.Services.Operations
 		public override bool Equals(object obj) => base.Equals(obj as UnzipResult, x =>
 		{
 			var same = base.Equals(obj);
-			var differences = from a in x.UnzippedFiles
-							  from b in UnzippedFiles
-							  where a == b
-							  select a;
+			var differences = x.UnzippedFiles.Except(UnzippedFiles).Union(UnzippedFiles.Except(x.UnzippedFiles));
 			return same && !differences.Any();
 		});
 

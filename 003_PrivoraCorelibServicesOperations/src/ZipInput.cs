@@ -20,6 +20,7 @@ namespace Privora.Corelib.Services.Operations
 			x => x.SourceDirectory == SourceDirectory &&
 			x.ZipFilePath == ZipFilePath &&
 			x.SearchPattern == SearchPattern &&
+			x.SearchOption == SearchOption &&
 			x.Password == Password);
 
 		public override int GetHashCode() => base.GetHashCode();
@@ -42,6 +43,7 @@ namespace Privora.Corelib.Services.Operations
 			SourceDirectory = zipInput.SourceDirectory;
 			ZipFilePath = zipInput.ZipFilePath;
 			SearchPattern = zipInput.SearchPattern;
+			SearchOption = zipInput.SearchOption;
 			Password = zipInput.Password;
 		}
 
@@ -56,6 +58,7 @@ namespace Privora.Corelib.Services.Operations
 			SourceDirectory = SourceDirectory,
 			ZipFilePath = ZipFilePath,
 			SearchPattern = SearchPattern,
+			SearchOption = SearchOption,
 			Password = Password
 		};
 	}

@@ -37,6 +37,8 @@ namespace Privora.Corelib.Services.Operations
                     var numEntries = 0;
                     using (var s = new ZipInputStream(File.OpenRead(input.SourceFilePath), 4096))
                     {
+                        // Moving past an encrypted entry reads it, so this pass needs the password too.
+                        s.Password = input.Password;
                         while ((_ = s.GetNextEntry()) != null)
                         {
                             numEntries++;
@@ -170,8 +172,8 @@ namespace Privora.Corelib.Services.Operations
                             LogInformationHistory("Fetching '" + file + "'");
                             // Keeps the source folder's own name as the entry root: for source
                             // "C:\data\logs" and file "C:\data\logs\a\b.txt" the entry is
-                            // "\logs\a\b.txt". This relies on backslash separators.
-                            var entryName = file.Substring(file.IndexOf(input.SourceDirectory.Substring(input.SourceDirectory.LastIndexOf('\\')), StringComparison.Ordinal));
+                            // "logs/a/b.txt".
+                            var entryName = ZipEntry.CleanName(Path.Combine(Path.GetFileName(Path.TrimEndingDirectorySeparator(input.SourceDirectory)), Path.GetRelativePath(input.SourceDirectory, file)));
                             // Entry time is the moment of zipping, not the file's own write time.
                             var entry = new ZipEntry(entryName) { DateTime = DateTime.Now };
                             stream.PutNextEntry(entry);

@@ -143,7 +143,7 @@ namespace Core.Contract
                 return null;
             foreach (var column in Columns)
                 resultDatatable.Columns.Add(
-                    column.ColumnName.ToLower() == Settings.Default.IndexColumnName
+                    column.ColumnName.ToLower() == Settings.Default.IndexColumnName.ToLower()
                         ? Settings.Default.OriginalIdColumnName
                         : column.ColumnName, column.TypeName.ToDbfColumnType().ToSystemType());
             // The geometry column is added last, so the WKT pushed at the end of each row lands in

@@ -269,6 +269,32 @@ namespace Core.Contract
          Memory.ReEvaluateWorkingSet();
       }
 
+      /// <summary>
+      /// Clear raises Reset, which names no old items, so the handlers are detached here as Remove
+      /// detaches them; otherwise cleared sources would still raise ItemsChanged.
+      /// </summary>
+      protected override void ClearItems()
+      {
+         foreach (var item in this)
+         {
+            if (item is IFilterable filterable && filterable.HasSectors)
+            {
+               foreach (var sector in filterable.Sectors)
+               {
+                  sector.VisibilityChanged -= OnItemVisibilityChanged;
+                  sector.StyleChanged -= OnItemStyleChanged;
+               }
+            }
+
+            if (item is IStylable stylable)
+               stylable.StyleChanged -= OnItemStyleChanged;
+
+            item.VisibilityChanged -= OnItemVisibilityChanged;
+         }
+
+         base.ClearItems();
+      }
+
       private void RaiseItemsChanged(ItemsChangedEventArgs args)
       {
          ItemsChanged?.Invoke(this, args);

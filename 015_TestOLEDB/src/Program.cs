@@ -55,6 +55,9 @@ namespace TestOLEDB
             // The host must therefore already be listening there.
             using (ResponseSocket socket = new ResponseSocket(@">"+ opts.Endpoint))
             {   
+                // NetMQ drops unsent messages at close unless the socket lingers, and the last
+                // reply is sent just before the process ends.
+                socket.Options.Linger = _socket_timeout;
                 // Hello is answered and the loop keeps waiting. Every other command, or any
                 // exception, is handled once and then ends the session. So a run serves at most
                 // one real request after any number of Hellos.
@@ -116,6 +119,8 @@ namespace TestOLEDB
 
                 Log("Nothing to do.");
             }
+            // Waits until the lingering last reply has gone out.
+            NetMQConfig.Cleanup();
         }
 
         private static void SendException(NetMQSocket socket, Exception ex)

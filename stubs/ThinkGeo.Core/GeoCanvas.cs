@@ -64,6 +64,10 @@ namespace ThinkGeo.Core
         {
         }
 
+        public virtual void DrawTextWithScreenCoordinate(string text, GeoFont font, GeoSolidBrush fillBrush, float centerXInScreen, float centerYInScreen, DrawingLevel drawingLevel)
+        {
+        }
+
         public virtual void DrawWorldImage(GeoImage image, double centerXInWorld, double centerYInWorld, float imageWidthInScreen, float imageHeightInScreen, DrawingLevel drawingLevel, float xOffset, float yOffset, float rotateAngle)
         {
         }

@@ -1,6 +1,6 @@
-// Stands in for ThinkGeo.Core's shapes (BaseShape, PointShape, LineShape, MultilineShape, PolygonShape,
-// MultipointShape, MultipolygonShape, GeometryCollectionShape, RectangleShape) and their units; the
-// geometry work is done by NetTopologySuite.
+// Stands in for ThinkGeo.Core's shapes (BaseShape, PointShape, LineShape, MultilineShape, AreaBaseShape,
+// PolygonShape, MultipointShape, MultipolygonShape, GeometryCollectionShape, RectangleShape) and their
+// units; the geometry work is done by NetTopologySuite.
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -22,6 +22,11 @@ namespace ThinkGeo.Core
         Kilometer,
         Feet,
         Mile
+    }
+
+    public enum AreaUnit
+    {
+        SquareMeters
     }
 
     public enum WellKnownType
@@ -264,7 +269,29 @@ namespace ThinkGeo.Core
         }
     }
 
-    public class PolygonShape : BaseShape
+    public abstract class AreaBaseShape : BaseShape
+    {
+        /// <summary>
+        /// Planar area in the shape's unit; in decimal degrees each square degree counts as the
+        /// metres of a degree at the shape's middle latitude.
+        /// </summary>
+        public double GetArea(GeographyUnit shapeUnit, AreaUnit returningUnit)
+        {
+            var geometry = ToGeometry();
+            switch (shapeUnit)
+            {
+                case GeographyUnit.DecimalDegree:
+                    var latitude = geometry.Centroid.Y;
+                    return geometry.Area * Distance(0, latitude, 1, latitude, shapeUnit) * Distance(0, latitude - 0.5, 0, latitude + 0.5, shapeUnit);
+                case GeographyUnit.Feet:
+                    return geometry.Area * 0.3048 * 0.3048;
+                default:
+                    return geometry.Area;
+            }
+        }
+    }
+
+    public class PolygonShape : AreaBaseShape
     {
         private readonly Polygon _polygon;
 
@@ -304,7 +331,7 @@ namespace ThinkGeo.Core
         }
     }
 
-    public class MultipolygonShape : BaseShape
+    public class MultipolygonShape : AreaBaseShape
     {
         private readonly MultiPolygon _polygons;
 
@@ -344,7 +371,7 @@ namespace ThinkGeo.Core
         }
     }
 
-    public class RectangleShape : BaseShape
+    public class RectangleShape : AreaBaseShape
     {
         public RectangleShape(double upperLeftX, double upperLeftY, double lowerRightX, double lowerRightY)
         {

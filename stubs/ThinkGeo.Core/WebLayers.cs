@@ -1,8 +1,10 @@
 // Stands in for ThinkGeo.Core's web map layers (WebBasedLayer, XyzTileLayer, GoogleMapsLayer,
-// BingMapsLayer, OpenStreetMapLayer, WmsRasterLayer) and their tile cache. No tile server is called
-// and nothing is drawn: an XYZ layer works out the tile addresses of the canvas and stops there.
+// BingMapsLayer, OpenStreetMapLayer, WmsRasterLayer) and their tile cache (RasterTileCache,
+// FileRasterTileCache: a folder per cache id). No tile server is called and nothing is drawn: an XYZ
+// layer works out the tile addresses of the canvas and stops there.
 using System;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Net;
 
 namespace ThinkGeo.Core
@@ -34,6 +36,29 @@ namespace ThinkGeo.Core
 
     public class RasterTileCache
     {
+    }
+
+    /// <summary>
+    /// Tiles kept in the folder CacheDirectory/CacheId.
+    /// </summary>
+    public class FileRasterTileCache : RasterTileCache
+    {
+        public FileRasterTileCache(string cacheDirectory, string cacheId)
+        {
+            CacheDirectory = cacheDirectory;
+            CacheId = cacheId;
+        }
+
+        public string CacheDirectory { get; }
+
+        public string CacheId { get; }
+
+        public void ClearCache()
+        {
+            var folder = Path.Combine(CacheDirectory, CacheId);
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+        }
     }
 
     public static class MaxExtents

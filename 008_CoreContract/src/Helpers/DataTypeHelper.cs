@@ -166,6 +166,13 @@ namespace Core.Contract.Helpers
             // used instead of an exact match, which makes the order of the checks significant.
             string wktLower = wkt.ToLower();
 
+            // geometry collection ? Tested first, as the text of a collection names the types of
+            // its members.
+            if (wktLower.ToLower().Contains("geometrycollection"))
+            {
+                return WellKnownType.GeometryCollection;
+            }
+
             // point ?
             if (wktLower.ToLower().Contains("pointshape"))
             {
@@ -200,12 +207,6 @@ namespace Core.Contract.Helpers
             if (wktLower.ToLower().Contains("multipolygon"))
             {
                 return WellKnownType.Multipolygon;
-            }
-
-            // geometry collection ?
-            if (wktLower.ToLower().Contains("geometrycollection"))
-            {
-                return WellKnownType.GeometryCollection;
             }
 
             // default

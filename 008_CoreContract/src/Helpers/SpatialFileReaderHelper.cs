@@ -67,13 +67,13 @@ namespace Core.Contract.Helpers
                         RoadFeatureId = roadfeatureId++,
                         Code = roadType.Code,
                         Location = itemLine.GetWellKnownText().ToSqlGeometry(),
-                        Length = ((LineBaseShape)new MultilineShape(itemLine.GetWellKnownBinary()).Lines.First()).GetLength(GeographyUnit.Meter, DistanceUnit.Meter)
+                        Length = new MultilineShape(itemLine.GetWellKnownBinary()).GetLength(GeographyUnit.Meter, DistanceUnit.Meter)
                     };
                     roadNetworkFeatureContract.Name = GetStringValue(item.ColumnValues, args.ColumnMapper, RoadNetworkAddingArgs.RoadNetworkColumns.Name);
                     roadNetworkFeatureContract.Number = GetStringValue(item.ColumnValues, args.ColumnMapper, RoadNetworkAddingArgs.RoadNetworkColumns.Number);
                     // Direction is read only when a direction mapping was supplied; otherwise
-                    // every link is stored as 0.
-                    roadNetworkFeatureContract.Direction = args.DirectionMapper.Any() ? GetDirectionValue(item.ColumnValues, args.ColumnMapper, RoadNetworkAddingArgs.RoadNetworkColumns.Direction) : 0;
+                    // every link is stored as 0. A value the mapping names takes its direction.
+                    roadNetworkFeatureContract.Direction = args.DirectionMapper.Any() ? GetDirectionValue(item.ColumnValues, args.ColumnMapper, args.DirectionMapper, RoadNetworkAddingArgs.RoadNetworkColumns.Direction) : 0;
                     // Each speed is looked up by its own column. Reverse columns may be redirected
                     // to the forward column, and unmapped columns fall back to the road type's
                     // defaults (see GetSpeed).
@@ -568,8 +568,8 @@ namespace Core.Contract.Helpers
 
         private static double GetValidSpeed(RoadNetworkAddingArgs.RoadNetworkColumns columnValue, RoadNetworkAddingArgs args, IDictionary<string, string> columnValues, RoadTypeSpeed roadType)
         {
-            // Mapped columns are read as mph and returned in kph. The mapped column must exist in
-            // every feature's values, or the indexer throws.
+            // Mapped columns are read in the project's speed unit (mph or kph) and returned in
+            // kph. The mapped column must exist in every feature's values, or the indexer throws.
             if (args.ColumnMapper.ContainsKey(columnValue))
             {
                 return SpeedUnitHelper.ConvertMphToKphSafe(Convert.ToDouble(GetNormilizeDoubleColumnValue(columnValue, args, columnValues), CultureInfo.InvariantCulture)).Value;
@@ -629,16 +629,21 @@ namespace Core.Contract.Helpers
             return string.Empty;
         }
 
-        private static int GetDirectionValue(IDictionary<string, string> columnValues, IDictionary<RoadNetworkAddingArgs.RoadNetworkColumns, string> columnMapper, RoadNetworkAddingArgs.RoadNetworkColumns networkColumns)
+        private static int GetDirectionValue(IDictionary<string, string> columnValues, IDictionary<RoadNetworkAddingArgs.RoadNetworkColumns, string> columnMapper, IDictionary<string, RoadDirection> directionMapper, RoadNetworkAddingArgs.RoadNetworkColumns networkColumns)
         {
             if (columnMapper.ContainsKey(networkColumns))
             {
                 if (columnValues.ContainsKey(columnMapper[networkColumns]))
                 {
+                    if (directionMapper.TryGetValue(columnValues[columnMapper[networkColumns]], out var direction))
+                    {
+                        return (int)direction;
+                    }
+
                     try
                     {
-                        // The value is parsed as Int16. Non-numeric text, or a number outside
-                        // Int16 range, gives direction 0.
+                        // A value the mapping does not name is parsed as Int16. Non-numeric text,
+                        // or a number outside Int16 range, gives direction 0.
                         return Convert.ToInt16(columnValues[columnMapper[networkColumns]]);
                     }
                     catch (Exception)

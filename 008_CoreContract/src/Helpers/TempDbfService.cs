@@ -26,15 +26,19 @@ namespace Core.Contract.Helpers
         {
             if (dbfFilename != null)
             {
+                // The subfolder is named after the full name and a hash of the full path, so a
+                // same-named file from another folder gets its own copy.
+                var pathHash = System.Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(
+                    System.Text.Encoding.UTF8.GetBytes(Path.GetFullPath(dbfFilename))), 0, 4);
                 var tempFolderPath =
                     Directory.CreateDirectory(Path.Combine(TempFolderHelper.Folder,
-                        Path.GetFileNameWithoutExtension(dbfFilename))).FullName;
+                        Path.GetFileNameWithoutExtension(dbfFilename) + "_" + pathHash)).FullName;
                 var name = Path.GetFileNameWithoutExtension(dbfFilename);
                 if (name != null)
                 {
                     // The copy takes the first 6 characters of the name, so "roadlinks.dbf"
-                    // becomes "roadli.dbf" inside a subfolder named after the full name. Two names
-                    // that share those 6 characters still land in different folders.
+                    // becomes "roadli.dbf" inside that subfolder. Two names that share those 6
+                    // characters still land in different folders.
                     var truncateShapeName = name.Substring(0, System.Math.Min(6, name.Length)) + ".dbf";
                     var targetPath = Path.Combine(tempFolderPath, truncateShapeName);
                     // Without refresh, an existing copy is reused even if the source has changed

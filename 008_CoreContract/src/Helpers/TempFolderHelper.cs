@@ -10,8 +10,8 @@ namespace Core.Contract.Helpers
             get
             {
                 // The folder is made on each read if it does not exist, so callers always get a
-                // directory that exists. This assumes the TEMP variable is set.
-                var folder = Path.Combine(Environment.GetEnvironmentVariable("TEMP"), "PrivoraCore");
+                // directory that exists. Without a TEMP variable (Linux) the system temp path is used.
+                var folder = Path.Combine(Environment.GetEnvironmentVariable("TEMP") ?? Path.GetTempPath(), "PrivoraCore");
                 if (!Directory.Exists(folder))
                     Directory.CreateDirectory(folder);
 

@@ -99,35 +99,35 @@ namespace Core.Contract.ImportingSources
                 XColumn = numericColumnNames.First(n => n.ToLower().Contains("xcoord"));
             }
 
-            // Any numeric column whose lower-cased name contains "x" matches here, so "easting" is
-            // reached only when no numeric name contains an "x".
-            if (numericColumnNames.Any(n => n.ToLower().Contains("x") && string.IsNullOrEmpty(XColumn)))
-            {
-                XColumn = numericColumnNames.First(n => n.ToLower().Contains("x"));
-            }
-
             if (numericColumnNames.Any(n => n.ToLower().Contains("easting") && string.IsNullOrEmpty(XColumn)))
             {
                 XColumn = numericColumnNames.First(n => n.ToLower().Contains("easting"));
             }
 
-            // Same first-match rule as for X: "ycoord", then any "y", then "northing"; an existing
+            // Any numeric column whose lower-cased name contains "x" matches here; it runs after
+            // "easting" so that a column such as "Index" does not win over Easting.
+            if (numericColumnNames.Any(n => n.ToLower().Contains("x") && string.IsNullOrEmpty(XColumn)))
+            {
+                XColumn = numericColumnNames.First(n => n.ToLower().Contains("x"));
+            }
+
+            // Same first-match rule as for X: "ycoord", then "northing", then any "y"; an existing
             // YColumn is never replaced.
             if (numericColumnNames.Any(n => n.ToLower().Contains("ycoord") && string.IsNullOrEmpty(YColumn)))
             {
                 YColumn = numericColumnNames.First(n => n.ToLower().Contains("ycoord"));
             }
 
-            // A name such as "Ycoord" was already taken above; this broader test catches names
-            // like "Y" or "lat_y".
-            if (numericColumnNames.Any(n => n.ToLower().Contains("y") && string.IsNullOrEmpty(YColumn)))
-            {
-                YColumn = numericColumnNames.First(n => n.ToLower().Contains("y"));
-            }
-
             if (numericColumnNames.Any(n => n.ToLower().Contains("northing") && string.IsNullOrEmpty(YColumn)))
             {
                 YColumn = numericColumnNames.First(n => n.ToLower().Contains("northing"));
+            }
+
+            // A name such as "Ycoord" or "Northing" was already taken above; this broader test
+            // catches names like "Y" or "lat_y" (and a numeric "Year" only when nothing else fits).
+            if (numericColumnNames.Any(n => n.ToLower().Contains("y") && string.IsNullOrEmpty(YColumn)))
+            {
+                YColumn = numericColumnNames.First(n => n.ToLower().Contains("y"));
             }
         }
 

@@ -251,6 +251,8 @@ namespace Core.Contract.Sector
         {
             LowerValue = lowerValue;
             UpperValue = upperValue;
+            // Ranges cut from one span take their lower bound, so a value on a cut falls in one.
+            IsLowerValueGreaterThanOrEqualTo = true;
             DisplayName = lowerValue.ToString(CultureInfo.CurrentCulture) + " - " + upperValue.ToString(CultureInfo.CurrentCulture);
         }
 

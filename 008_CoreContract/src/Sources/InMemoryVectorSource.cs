@@ -111,8 +111,8 @@ namespace Core.Contract.Sources
         }
 
         /// <summary>
-        /// The column's span cut into <paramref name="factor"/> equal ranges, the first closed below
-        /// and the last closed above; null for no range.
+        /// The column's span cut into <paramref name="factor"/> equal ranges, each closed below and
+        /// the last also closed above; null for no range.
         /// </summary>
         public RangeFilter[] CreateRangeGroups(Column column, int factor)
         {
@@ -123,7 +123,6 @@ namespace Core.Contract.Sources
             var interval = Math.Round((values.Max() - min) / factor, 5);
             return Enumerable.Range(0, factor).Select(i => new RangeFilter(this, min + i * interval, min + (i + 1) * interval)
             {
-                IsLowerValueGreaterThanOrEqualTo = i == 0,
                 IsUpperValueLessThanOrEqualTo = i == factor - 1
             }).ToArray();
         }

@@ -217,9 +217,10 @@ namespace Core.Contract.Sources {
             get
             {
                 // The stored extent is kept in the internal projection; each read projects it to
-                // the WMS projection when a background is enabled, otherwise to the external
-                // projection, and returns null when no extent is set.
-                return _extent?.Project(new ProjectionArgs(ProjectionArgs.InternalProjection, ProjectionArgs.BackgroundEnabled ? ProjectionDefinitions.WmsProjectionId : ProjectionArgs.ExternalProjection));
+                // the WMS projection when a background is enabled and not ignored (as
+                // InitiateProjection does), otherwise to the external projection, and returns null
+                // when no extent is set.
+                return _extent?.Project(new ProjectionArgs(ProjectionArgs.InternalProjection, ProjectionArgs.BackgroundEnabled && !ProjectionArgs.IgnoreBackGround ? ProjectionDefinitions.WmsProjectionId : ProjectionArgs.ExternalProjection));
             }
             set
             {
@@ -269,9 +270,10 @@ namespace Core.Contract.Sources {
             }
 
             // The target is the WMS projection only when a background is enabled and not ignored;
-            // the converter is opened here, before it is returned to the caller.
+            // the converter is opened here, before it is returned to the caller. Data already in
+            // the WMS projection (or of SRID 0) needs none, and null is returned.
             var projMngr = ProjectionHelper.GetProj4Projection(new ProjectionArgs(ProjectionArgs.InternalProjection, ProjectionArgs.BackgroundEnabled && !ProjectionArgs.IgnoreBackGround ? ProjectionDefinitions.WmsProjectionId : ProjectionArgs.ExternalProjection));
-            projMngr.Open();
+            projMngr?.Open();
             return projMngr;
         }
 

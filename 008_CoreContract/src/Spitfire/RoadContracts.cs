@@ -87,6 +87,28 @@ namespace Core.Contract.Spitfire
     }
 
     /// <summary>
+    /// A road link as a query returns it, with its geometry as WKT; it maps onto
+    /// RoadNetworkFeatureContract member by member (Location through GeomtryTypeConverter).
+    /// </summary>
+    [Serializable]
+    public class RoadNetworkFeatureWithStringLocation : RoadTypeSpeed
+    {
+        public int RoadFeatureId { get; set; }
+        public string RoadLinkId { get; set; }
+        public string USRN { get; set; }
+        public int? Code { get; set; }
+        public string Name { get; set; }
+        public string Number { get; set; }
+        public int? Nature { get; set; }
+        public int? Direction { get; set; }
+        public int? Type { get; set; }
+        public int? AGradeSeparation { get; set; }
+        public int? BGradeSeparation { get; set; }
+        public double Length { get; set; }
+        public string Location { get; set; }
+    }
+
+    /// <summary>
     /// A road network header (mirrors RoadNetwork; HeaderId is its RoadNetworkId).
     /// </summary>
     [Serializable]

@@ -188,7 +188,11 @@ namespace Core.Common.Enumerations
 
     public enum ServiceType
     {
-        None
+        None,
+        /// <summary>
+        /// Demand-responsive services (IPTNetworkService.SearchService returns DRTServiceContracts).
+        /// </summary>
+        DRT
     }
 
     public enum TXCVersion

@@ -108,10 +108,12 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
             if (existingStop == null)
             {
                 // A faulty stop missing from the list is added as a suspended placeholder so the
-                // problem stays visible. Max throws if the stop list is empty.
+                // problem stays visible; it takes the stop id its trip times were given. Max throws
+                // if the stop list is empty.
                 _ptNetwork.Stops.Add(new Stop
                 {
                     Id = _ptNetwork.Stops.Max(x => x.Id) + 1,
+                    StopId = GTFSReaderData.StopIds[stopId],
                     Code = stopId,
                     Suspend = true
                 });

@@ -42,9 +42,11 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
                     // Offsets under one second are skipped, so no copy is made at or before the
                     // template trip's own first departure.
                     if (subtract.TotalSeconds < 1) continue;
-                    // Each generated departure gets its own header built from the GTFS trip.
+                    // Each generated departure gets its own header built from the GTFS trip, with
+                    // the trip's code and an id of its own.
                     var tripHeader = GTFSTripReader.GetTripHeader(trip, routeHeaderId, 
                         GetVehicleType(trip.RouteId), startDate, endDate, GTFSReaderData);
+                    tripHeader.TripHeaderId = GTFSTripReader.GetTripHeaderId(trip.Id + "@" + timeSeconds.ToString(CultureInfo.InvariantCulture));
                     tripHeaders.Add(tripHeader);                                          
                     // The template times are cloned so shifting them never changes the caller's
                     // list, which is reused for every departure.
@@ -61,6 +63,12 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
             {
                 copiedTripTime.ArrivalTime = GetTime(copiedTripTime.ArrivalTime, subtract);
                 copiedTripTime.DepartureTime = GetTime(copiedTripTime.DepartureTime, subtract);
+                // The next stop's times move too; the last stop has none (-1) to move.
+                if (copiedTripTime.NextStopId >= 0)
+                {
+                    copiedTripTime.NextStopArrivalTime = GetTime(copiedTripTime.NextStopArrivalTime, subtract);
+                    copiedTripTime.NextStopDepartureTime = GetTime(copiedTripTime.NextStopDepartureTime, subtract);
+                }
                 // Links every shifted time to the header created for this departure.
                 copiedTripTime.TripHeaderId = copyOfTripHeader.TripHeaderId;
                 tripTimesResult.Add(copiedTripTime);

@@ -4,12 +4,12 @@ using GTFS;
 using GTFS.Entities;
 using GTFS.Entities.Collections;
 using GTFS.Entities.Enumerations;
-using GTFS.IO;
 using PointMap;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Calendar = GTFS.Entities.Calendar;
 
 namespace Privora.IO.Core.Helper.GTFSToPTNetwork
 {

@@ -13,6 +13,10 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
     /// </summary>
     public class GTFSRouteStopReader : GTFSReaderBase
     {        
+        /// <summary>
+        /// Highest route header id given out so far; extra patterns take the ids after it.
+        /// </summary>
+        private int _lastRouteHeaderId;
 
         public GTFSRouteStopReader(GTFSReaderData gtfsReaderData) :base(gtfsReaderData)
         {
@@ -24,6 +28,7 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
             var routeStops = new List<RouteStop>();
 
             var actualRouteHeaders = new List<RouteHeader>();
+            _lastRouteHeaderId = routeHeaders.Select(x => x.RouteHeaderId).DefaultIfEmpty(_lastRouteHeaderId).Max();
 
             foreach (var routeHeader in routeHeaders)
             {
@@ -73,9 +78,10 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
 
 
 
-            // The first pattern reuses the incoming header id and later patterns take the
-            // following integers, so these can clash with ids of later route headers.
+            // The first pattern reuses the incoming header id and later patterns take ids after the
+            // highest one given out, so they clash with no other route header.
             int routeheaderPk = routeHeader.RouteHeaderId.Clone();
+            _lastRouteHeaderId = System.Math.Max(_lastRouteHeaderId, routeheaderPk);
 
             foreach (var keyValuePair in patternFinderResult.Patterns)
             {
@@ -91,7 +97,7 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
 
                 routeStops.AddRange(localRouteStops);
 
-                routeheaderPk++;
+                routeheaderPk = ++_lastRouteHeaderId;
             }
 
 

@@ -81,7 +81,7 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
                         var tripHeader = GetTripHeader(trip, routeHeaderId, GetVehicleType(trip.RouteId), startDate, endDate, GTFSReaderData);
                         tripHeaders.Add(tripHeader);
 
-                        var tripTimesResult = GetTripTimesFromFrequencies(routeHeaderId, tripHeader, trip, startDate, endDate);
+                        var tripTimesResult = GetTripTimesFromFrequencies(routeHeaderId, tripHeader, trip, startDate, endDate, tripHeaders);
                         tripTimes.AddRange(tripTimesResult);
                     }
                 }
@@ -247,7 +247,7 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
         /// First code gets 0; each new code gets max + 1, so ids are dense from 0 and a repeated
         /// code returns its existing id.
         /// </summary>
-        private static int GetTripHeaderId(string code)
+        internal static int GetTripHeaderId(string code)
         {
             var nextTripHeaderId = 0;
             if (!TripHeaderIds.Any())
@@ -396,15 +396,16 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
         }
 
         /// <summary>
-        /// The trip's own stop times followed by any extra ones the frequency reader derives; its
-        /// headers are not used.
+        /// The trip's own stop times followed by any extra ones the frequency reader derives; the
+        /// headers of those extra runs are added to tripHeaders.
         /// </summary>
-        private IEnumerable<TripTime> GetTripTimesFromFrequencies(int routeHeaderId, TripHeader tripHeader, Trip trip, DateTime startDate, DateTime endDate)
+        private IEnumerable<TripTime> GetTripTimesFromFrequencies(int routeHeaderId, TripHeader tripHeader, Trip trip, DateTime startDate, DateTime endDate, List<TripHeader> tripHeaders)
         {
              var tripTimes = GetTripTimesByTripId(trip.Id, tripHeader.TripHeaderId);
             var frequencyReader = new GTFSFrequencyReader(GTFSReaderData);
             var tripHeadersAndTripTimesFrequency = frequencyReader.GetTripHeadersTripTimesByFrequencies(routeHeaderId, trip, tripTimes, startDate, endDate);
             tripTimes.AddRange(tripHeadersAndTripTimesFrequency.Item2);
+            tripHeaders.AddRange(tripHeadersAndTripTimesFrequency.Item1);
             return tripTimes;
         }
 

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using Privora.IO.Contract.CIF.Lite;
 using GTFS.Entities;
+using Calendar = GTFS.Entities.Calendar;
 
 namespace Privora.IO.Core.Helper.PTNetworkToGTFS
 {

@@ -53,8 +53,8 @@ namespace Privora.IO.Core.Helper.PTNetworkToGTFS
 
         private static RouteType ConvertVehicleTypeToRouteType(VehicleType vehicleType)
         {
-            // These mappings are not name-for-name; for example, Tram maps to SubwayMetro and
-            // Coach maps to CableCar.
+            // GTFS route_type codes: a coach runs as a bus, light rail as a tram, and a cableway
+            // is cable-hauled (5).
             switch (vehicleType)
             {
                 case VehicleType.Bus:
@@ -63,21 +63,21 @@ namespace Privora.IO.Core.Helper.PTNetworkToGTFS
                 case VehicleType.SpecialBus:
                     return RouteType.Bus; // 3
                 case VehicleType.Cableway:
-                    return RouteType.Tram;  // 0
+                    return RouteType.CableCar;  // 5
                 case VehicleType.BarnesdaleExpress:
                     return RouteType.Rail;  // 2
                 case VehicleType.LightRail:
                     return RouteType.Tram; // 0
                 case VehicleType.Tram:
-                    return RouteType.SubwayMetro;  // 1
+                    return RouteType.Tram;  // 0
                 case VehicleType.Ferry:
                     return RouteType.Ferry;  // 4
                 case VehicleType.Gondola:
                     return RouteType.Gondola;  // 6
                 case VehicleType.Coach:
-                    return RouteType.CableCar;    // 5
+                    return RouteType.Bus;    // 3
                 case VehicleType.Train:
-                    return RouteType.SubwayMetro;    // 1
+                    return RouteType.Rail;    // 2
                 default:
                     // Any vehicle type not listed stops the whole route export.
                     throw new ArgumentException($"Unknown VehicleType {vehicleType} encountered.");
@@ -85,8 +85,8 @@ namespace Privora.IO.Core.Helper.PTNetworkToGTFS
         }
 
         /// <summary>
-        /// Maps each route header id to the ids of headers whose stop list is the exact reverse of
-        /// its own. A header with no reversed partner maps to itself.
+        /// Maps each route header id to the ids of the same service's headers whose stop list is the
+        /// exact reverse of its own. A header with no reversed partner maps to itself.
         /// </summary>
         private Dictionary<int, List<int>> GetSameDirections(IEnumerable<RouteHeader> routeHeaders)
         {
@@ -100,7 +100,7 @@ namespace Privora.IO.Core.Helper.PTNetworkToGTFS
                 {
                     var stops = routeStops[routeHeader.RouteHeaderId];
                     // Add throws if two route headers share a RouteHeaderId.
-                    sameDirections.Add(routeHeader.RouteHeaderId, GetOppositeDirections(stops, routeStops).ToList());
+                    sameDirections.Add(routeHeader.RouteHeaderId, GetOppositeDirections(stops, routeStops.Where(x => group.Any(h => h.RouteHeaderId == x.Key))).ToList());
                 }
             }
 
@@ -117,9 +117,8 @@ namespace Privora.IO.Core.Helper.PTNetworkToGTFS
         {
             var reverse = stops.ToList();
             reverse.Reverse();
-            // Every route header in the network is compared here, not only those of the same
-            // service. Stop order follows the order of RouteStops, and a palindromic stop list
-            // matches its own header.
+            // Only the route headers of the same service are passed in. Stop order follows the
+            // order of RouteStops, and a palindromic stop list matches its own header.
             return routeHeaderStops.Where(routeHeaderStop => routeHeaderStop.ToList().SequenceEqual(reverse)).Select(routeHeaderStop => routeHeaderStop.Key).ToList();
         }
     }

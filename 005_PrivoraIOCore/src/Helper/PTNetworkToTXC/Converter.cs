@@ -47,9 +47,9 @@ namespace Privora.IO.Core.Helper.PTNetworkToTXC
             txc.ModificationDateTime = DateTime.Now.ToString("o", new CultureInfo("en-GB"));
             txc.Modification = "new";
 
-            // Drops trip times with no next stop before merging, so journeys are compared on their
-            // remaining stops only.
-            network.TripTimes.RemoveAll(tt => tt.NextStopId == 0);
+            // Drops trip times with no next stop (0, or -1 as the GTFS reader writes it) before
+            // merging, so journeys are compared on their remaining stops only.
+            network.TripTimes.RemoveAll(tt => tt.NextStopId <= 0);
 
             MergeJourneysByServiceNumberOperatorCodeAndStops();
 
@@ -75,8 +75,9 @@ namespace Privora.IO.Core.Helper.PTNetworkToTXC
         }
 
         /// <summary>
-        /// Removes a later journey when its first departure time and its ordered stop list match an
-        /// earlier one; the first of each matching group is kept.
+        /// Removes a later journey when its service number, operator, first departure time and
+        /// ordered stop list match an earlier one; the first of each matching group is kept and
+        /// also runs on the days of those removed.
         /// </summary>
         private void MergeJourneysByServiceNumberOperatorCodeAndStops()
         {
@@ -96,8 +97,10 @@ namespace Privora.IO.Core.Helper.PTNetworkToTXC
                     var stopsj1 = GetStopsFromTripTimes(ttj1);
                     var stopsj2 = GetStopsFromTripTimes(ttj2);
 
-                    if (!stopsj1.SequenceEqual(stopsj2))
+                    if (!stopsj1.SequenceEqual(stopsj2) || GetServiceKey(network.TripHeaders[i1]) != GetServiceKey(network.TripHeaders[j1]))
                         continue;
+
+                    MergeDays(network.TripHeaders[i1], network.TripHeaders[j1]);
 
                     network.TripTimes.RemoveAll(tt => tt.TripHeaderId == network.TripHeaders[j1].TripHeaderId);
                     network.TripHeaders.Remove(network.TripHeaders[j1]);
@@ -107,6 +110,24 @@ namespace Privora.IO.Core.Helper.PTNetworkToTXC
                     fileJourneysCount--;
                 }
             }
+        }
+
+        private string GetServiceKey(TripHeader tripHeader)
+        {
+            var serviceId = network.RouteHeaders.FirstOrDefault(x => x.RouteHeaderId == tripHeader.RouteHeaderId)?.ServiceId;
+            var service = network.Services.FirstOrDefault(x => x.ServiceId == serviceId);
+            return service?.Number + "|" + service?.OperatorId;
+        }
+
+        private static void MergeDays(TripHeader kept, TripHeader removed)
+        {
+            kept.Monday = kept.Monday == "1" || removed.Monday == "1" ? "1" : "0";
+            kept.Tuesday = kept.Tuesday == "1" || removed.Tuesday == "1" ? "1" : "0";
+            kept.Wednesday = kept.Wednesday == "1" || removed.Wednesday == "1" ? "1" : "0";
+            kept.Thursday = kept.Thursday == "1" || removed.Thursday == "1" ? "1" : "0";
+            kept.Friday = kept.Friday == "1" || removed.Friday == "1" ? "1" : "0";
+            kept.Saturday = kept.Saturday == "1" || removed.Saturday == "1" ? "1" : "0";
+            kept.Sunday = kept.Sunday == "1" || removed.Sunday == "1" ? "1" : "0";
         }
 
         private List<int> GetStopsFromTripTimes(IEnumerable<TripTime> TripTimes)

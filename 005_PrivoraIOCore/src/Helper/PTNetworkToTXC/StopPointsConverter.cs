@@ -1,6 +1,7 @@
 using System.Linq;
 using Privora.IO.Contract;
 using Privora.IO.Contract.CIF.Lite;
+using PTNetwork = Privora.IO.Contract.CIF.Lite.PTNetwork;
 
 namespace Privora.IO.Core.Helper.PTNetworkToTXC
 {

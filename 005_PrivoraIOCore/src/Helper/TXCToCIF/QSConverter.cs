@@ -18,7 +18,7 @@ namespace Privora.IO.Core.Helper.TXCToCIF
         /// </summary>
         private readonly Dictionary<int, Dictionary<string, DateTime>> _easterkHolydaysPerYear = new Dictionary<int, Dictionary<string, DateTime>>
         {
-            {2014, new Dictionary<string, DateTime>{{"GoodFriday",new DateTime(2014, 04, 06)}}},
+            {2014, new Dictionary<string, DateTime>{{"GoodFriday",new DateTime(2014, 04, 18)}}},
             {2015, new Dictionary<string, DateTime>{{"GoodFriday",new DateTime(2015, 04, 03)}}},
             {2016, new Dictionary<string, DateTime>{{"GoodFriday",new DateTime(2016, 03, 25)}}},
             {2017, new Dictionary<string, DateTime>{{"GoodFriday",new DateTime(2017, 04, 14)}}},
@@ -41,18 +41,18 @@ namespace Privora.IO.Core.Helper.TXCToCIF
             _bankHolydays = new Dictionary<string, string>
             {
                 {"NewYearsDayHoliday",new DateTime(DateTime.Now.Year,1,02).ToString("dd/MM/yy")},
-                {"NewYearsDay",new DateTime(DateTime.Now.Year,1,02).ToString("dd/MM/yy")},
+                {"NewYearsDay",new DateTime(DateTime.Now.Year,1,01).ToString("dd/MM/yy")},
                 {"MayDay",DateTimeHelper.GetFirstMondayInMonth(DateTime.Now.Year,5).ToString("dd/MM/yy")},
                 {"SpringBank",DateTimeHelper.GetLastMondayInMonth(DateTime.Now.Year,5).ToString("dd/MM/yy")},
                 {"LateSummerHolidayNotScotland",DateTimeHelper.GetLastMondayInMonth(DateTime.Now.Year,8).ToString("dd/MM/yy")},
                 {"LateSummerBankHolidayNotScotland",DateTimeHelper.GetLastMondayInMonth(DateTime.Now.Year,8).ToString("dd/MM/yy")},
                 {"ChristmasDay",new DateTime(DateTime.Now.Year,12,25).ToString("dd/MM/yy")},
                 {"BoxingDay",new DateTime(DateTime.Now.Year,12,26).ToString("dd/MM/yy")},
-                {"GoodFriday",new DateTime(DateTime.Now.Year,04,06).ToString("dd/MM/yy")},
-                {"EasterMonday",new DateTime(DateTime.Now.Year,04,09).ToString("dd/MM/yy")},
+                {"GoodFriday",DateTimeHelper.EasterSunday(DateTime.Now.Year).AddDays(-2).ToString("dd/MM/yy")},
+                {"EasterMonday",DateTimeHelper.EasterSunday(DateTime.Now.Year).AddDays(1).ToString("dd/MM/yy")},
             };
-            // The fixed Good Friday and Easter Monday dates above are replaced only when the table
-            // has an entry for the current year.
+            // Good Friday and Easter Monday follow Easter; the table (2014 to 2020) gives the same
+            // dates for its years.
             if (!_easterkHolydaysPerYear.Keys.Contains(DateTime.Now.Year)) return;
             _bankHolydays["GoodFriday"] = _easterkHolydaysPerYear[DateTime.Now.Year]["GoodFriday"].ToString("dd/MM/yy");
             // Easter Monday is Good Friday plus three days. For example, 19/04/19 gives 22/04/19.

@@ -6,6 +6,7 @@ using System.Security;
 using Privora.IO.Library;
 using Privora.IO.Contract;
 using Privora.IO.Contract.CIF.Lite;
+using VehicleType = Privora.IO.Contract.CIF.Lite.VehicleType;
 
 namespace Privora.IO.Core.Helper.TXCToPT
 {
@@ -66,7 +67,7 @@ namespace Privora.IO.Core.Helper.TXCToPT
                 },
                 {
                     "HolidayMondays",
-                    BankHolidays.Where(b=>b.Key == "EasterMonday" || b.Key == "MayDay" || b.Key == "SpringBank" || b.Key == "LateSummerHolidayScotland" || b.Key == "LateSummerBankHolidayNotScotland").Select(b => b.Value).ToList()
+                    BankHolidays.Where(b=>b.Key == "EasterMonday" || b.Key == "MayDay" || b.Key == "SpringBank" || b.Key == "AugustBankHolidayScotland" || b.Key == "LateSummerBankHolidayNotScotland").Select(b => b.Value).ToList()
                 },
                 {
                     "Christmas",
@@ -125,13 +126,12 @@ namespace Privora.IO.Core.Helper.TXCToPT
                         // Saturday to bit 64. The DaysOfWeek flags must use this layout.
                         var dayOfWeek = (DaysOfWeek)(1 << (int)date.DayOfWeek);
                         // A day is removed if it falls inside no working-day range, or inside any
-                        // holiday range. Both comparisons are strict, so a range's own start and
-                        // end dates never match. If there are holidays but no working days, every
-                        // day in the week is removed.
+                        // holiday range. Ranges include their start and end dates. If there are
+                        // holidays but no working days, every day in the week is removed.
                         if (!servicedOrganisationOperatingDays.Any(dateRange =>
-                                DateTime.Parse(dateRange.StartDate, ukCulture) < date && DateTime.Parse(dateRange.EndDate, ukCulture) > date) ||
+                                DateTime.Parse(dateRange.StartDate, ukCulture) <= date && DateTime.Parse(dateRange.EndDate, ukCulture) >= date) ||
                             servicedOrganisationHolidays.Any(dateRange =>
-                                DateTime.Parse(dateRange.StartDate, ukCulture) < date && DateTime.Parse(dateRange.EndDate, ukCulture) > date))
+                                DateTime.Parse(dateRange.StartDate, ukCulture) <= date && DateTime.Parse(dateRange.EndDate, ukCulture) >= date))
                         {
                             operatingDays = operatingDays & ~dayOfWeek;
                         }
@@ -148,18 +148,18 @@ namespace Privora.IO.Core.Helper.TXCToPT
                 });
 
                 // Non-operation dates are applied before operation dates, so a date listed in both
-                // keeps its weekday. startDate and endDate are exclusive bounds. Only the weekday
-                // of each date is used.
+                // keeps its weekday. Dates from startDate to endDate count, both days included.
+                // Only the weekday of each date is used.
                 daysOfNonOp.ForEach(d =>
                 {
-                    if (startDate >= d || endDate <= d) return;
+                    if (startDate.Date > d || endDate.Date < d) return;
                     var dayOfWeek = (DaysOfWeek)(1 << (int)d.DayOfWeek);
                     operatingDays = operatingDays & ~dayOfWeek;
                 });
 
                 daysOfOp.ForEach(d =>
                 {
-                    if (startDate >= d || endDate <= d) return;
+                    if (startDate.Date > d || endDate.Date < d) return;
                     var dayOfWeek = (DaysOfWeek)(1 << (int)d.DayOfWeek);
                     operatingDays = operatingDays | dayOfWeek;
                 });
@@ -177,8 +177,8 @@ namespace Privora.IO.Core.Helper.TXCToPT
                         specialDayOperation.DaysOfNonOperations?.FirstOrDefault()?.DateRanges?.ForEach(
                             dateRange =>
                             {
-                                if (DateTime.Parse(dateRange.StartDate, ukCulture) < date &&
-                                    DateTime.Parse(dateRange.EndDate, ukCulture) > date)
+                                if (DateTime.Parse(dateRange.StartDate, ukCulture) <= date &&
+                                    DateTime.Parse(dateRange.EndDate, ukCulture) >= date)
                                 {
                                     operatingDays = operatingDays & ~dayOfWeek;
                                 }
@@ -186,8 +186,8 @@ namespace Privora.IO.Core.Helper.TXCToPT
 
                         specialDayOperation.DaysOfOperations?.FirstOrDefault()?.DateRanges?.ForEach(dateRange =>
                         {
-                            if (DateTime.Parse(dateRange.StartDate, ukCulture) < date &&
-                                DateTime.Parse(dateRange.EndDate, ukCulture) > date)
+                            if (DateTime.Parse(dateRange.StartDate, ukCulture) <= date &&
+                                DateTime.Parse(dateRange.EndDate, ukCulture) >= date)
                             {
                                 operatingDays = operatingDays | dayOfWeek;
                             }

@@ -9,7 +9,6 @@ using Privora.IO.Contract;
 using Privora.IO.IPC;
 using NetMQ;
 using NetMQ.Sockets;
-using PointMap.Service;
 using ProtoBuf.Data;
 
 namespace Privora.IO.Core.Importers.Tabular
@@ -138,9 +137,9 @@ namespace Privora.IO.Core.Importers.Tabular
                             {
                                 Command = Commands.Done
                             };
-                            // Done is answered with a Done message before the proxy is closed, so
-                            // the proxy can finish.
-                            socket.SendMultipartMessage(msgDone.ConvertToNetMQMessage());
+                            // Done is answered with a Done message before the proxy is closed. The
+                            // proxy may have gone already, so the send waits no longer than the timeout.
+                            socket.TrySendMultipartMessage(_timeout, msgDone.ConvertToNetMQMessage());
                             break;
                         default:
                             CloseChildProcess(proc);
@@ -179,7 +178,7 @@ namespace Privora.IO.Core.Importers.Tabular
 
             var proc = new Process();
             // The proxy is expected in an OLEDBProxy folder beside the application base directory.
-            string exeLocaltion = Path.Combine(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory), @"OLEDBProxy\OLEDBProxy.exe");
+            string exeLocaltion = Path.Combine(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory), "OLEDBProxy", OperatingSystem.IsWindows() ? "OLEDBProxy.exe" : "OLEDBProxy");
             proc.StartInfo.FileName = exeLocaltion;
 
             if (!string.IsNullOrEmpty(LogFile))
