@@ -8,21 +8,14 @@ namespace Core.Data
     using Core.Contract.Exceptions;
     using Core.Contract.Extensions;
     using Core.Contract.Interfaces;
-    using Core.Contract.Interfaces.Common;
-    using Core.Contract.Interfaces.Data;
     using Core.Contract.Interfaces.Spitfire;
-    using Core.Contract.Model.Common;
-    using Core.Contract.Model.Spitfire;
     using Core.Data.Helper;
     using Core.Common;
     using Core.Common.Enumerations;
     using PointMap;
-    using PointMap.WMF;
-    using PointMap.Logger;
     using StructureMap;
 
     using Privora.TRACC.Services.RequirementsChecker;
-    using Privora.TRACC.Models;
 
     using TypeExtensions = Core.Contract.Extensions.TypeExtensions;
 
@@ -123,42 +116,42 @@ namespace Core.Data
             var sqlServerLocalDbCheckerService = new SqlServerLocalDbCheckerService();
             var sqlServerCheckerService = new SqlServerCheckerService();
 
-            // With existing projects SQLite is always chosen here; otherwise LocalDB is used when
+            // With existing projects SQL Express is always chosen here; otherwise LocalDB is used when
             // its check passes.
             if (hasProjects)
             {
-                connectionString = ConfigHelper.GetConnectionString(DataBaseType.SQLite);
-                settings.DataBaseSettings.DataBaseType = DataBaseType.SQLite;
+                connectionString = ConfigHelper.GetConnectionString(DataBaseType.SQLExpress);
+                settings.DataBaseSettings.DataBaseType = DataBaseType.SQLExpress;
             }
             else
             {
                 connectionString = ConfigHelper.GetConnectionString(sqlServerLocalDbCheckerService.Check() 
-                    ? DataBaseType.SqlServerLocalDB 
-                    : DataBaseType.SQLite);
+                    ? DataBaseType.LocalDB 
+                    : DataBaseType.SQLExpress);
 
                 settings.DataBaseSettings.DataBaseType = sqlServerLocalDbCheckerService.Check()
-                    ? DataBaseType.SqlServerLocalDB
-                    : DataBaseType.SQLite;
+                    ? DataBaseType.LocalDB
+                    : DataBaseType.SQLExpress;
             }
 
             settings.DataBaseSettings.ConnectionString = connectionString;
 
-            // The service is queried only when SQLite was chosen; otherwise the && skips the call.
-            var sqlExpressRunning = settings.DataBaseSettings.DataBaseType == DataBaseType.SQLite
+            // The service is queried only when SQL Express was chosen; otherwise the && skips the call.
+            var sqlExpressRunning = settings.DataBaseSettings.DataBaseType == DataBaseType.SQLExpress
                                      && sqlServerCheckerService.IsServiceRunning(
                                          settings.DataBaseSettings.InstanceName,
                                          settings.DataBaseSettings.Username,
                                          settings.DataBaseSettings.Password);
 
-            // When SQLite was picked but no SQL Server service answers and LocalDB is available,
+            // When SQL Express was picked but no SQL Server service answers and LocalDB is available,
             // the type moves to LocalDB.
-            if (settings.DataBaseSettings.DataBaseType == DataBaseType.SQLite //
+            if (settings.DataBaseSettings.DataBaseType == DataBaseType.SQLExpress //
                 && !sqlExpressRunning && sqlServerLocalDbCheckerService.Check())
             {
                 // The user has did not start the service but the database might still be there.
-                if (settings.DataBaseSettings.DataBaseType == DataBaseType.SQLite)
+                if (settings.DataBaseSettings.DataBaseType == DataBaseType.SQLExpress)
                 {
-                    settings.DataBaseSettings.DataBaseType = DataBaseType.SqlServerLocalDB;
+                    settings.DataBaseSettings.DataBaseType = DataBaseType.LocalDB;
                 }
                 else
                 {

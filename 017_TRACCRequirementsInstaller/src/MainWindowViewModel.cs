@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Privora.Corelib.Common.Extensions;
-using Privora.Corelib.Common.Extensions.DelegateCommandExtensions;
 using Privora.Corelib.Common.HotBase;
 using Privora.Corelib.Services.Operations;
 using Microsoft.Win32;

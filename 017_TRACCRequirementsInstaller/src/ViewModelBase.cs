@@ -23,12 +23,14 @@ namespace TRACC.RequirementsInstaller
             View.Deactivated += View_Deactivated;
             CloseCommand = new HotCommand(() =>
             {
-                View?.Close();
-                View.Closing -= View_Closing;
-                View.Closed -= View_Closed;
-                View.Loaded -= View_Loaded;
-                View.Activated -= View_Activated;
-                View.Deactivated -= View_Deactivated;
+                // Closing swaps in a new view (View_Closed), so the closed one is unhooked here.
+                var view = View;
+                view?.Close();
+                view.Closing -= View_Closing;
+                view.Closed -= View_Closed;
+                view.Loaded -= View_Loaded;
+                view.Activated -= View_Activated;
+                view.Deactivated -= View_Deactivated;
             }, () => !IsBusy).ObservesProperty(() => IsBusy);
         }
 

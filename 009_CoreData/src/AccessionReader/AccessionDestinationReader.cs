@@ -1,4 +1,3 @@
-using Privora.IO.Contract.AccessFileReader;
 using Core.Contract.Interfaces.AccessionReader;
 using System;
 using System.Collections.Generic;

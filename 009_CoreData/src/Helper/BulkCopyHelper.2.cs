@@ -4,6 +4,7 @@ using Core.Data.Contract.Entities;
 using PointMap.Helpers;
 using Microsoft.SqlServer.Types;
 using Spitfire.Contract;
+using Result = Core.Data.Contract.Entities.Result;
 
 namespace Core.Data.Helper
 {

@@ -45,12 +45,12 @@ namespace Core.Data.Helper
 
         public static string GetConnectionString(DataBaseType sqlExpress)
         {
-            // Any value other than SqlExpress or LocalDb falls through to the "SpitContext" entry.
+            // Any value other than SQLExpress or LocalDB falls through to the "SpitContext" entry.
             switch (sqlExpress)
             {
-                case DataBaseType.SqlExpress:
+                case DataBaseType.SQLExpress:
                     return ConfigurationManager.ConnectionStrings["SpitContextSQLExpress"].ConnectionString;
-                case DataBaseType.LocalDb:
+                case DataBaseType.LocalDB:
                     return ConfigurationManager.ConnectionStrings["SpitContextLocalDB"].ConnectionString;
                 default:
                     return ConfigurationManager.ConnectionStrings["SpitContext"].ConnectionString;

@@ -28,8 +28,8 @@ namespace TRACC.RequirementsInstaller.Installers
         /// Sits under WorkingDirectory, so that folder must be created first, as
         /// EnsureWorkingDirectoriesBeExist does.
         /// </summary>
-        public static string LogsWorkingDirectory => $"{WorkingDirectory}\\InstallerLogs";
-        public static string WorkingDirectory => $"{ GeneralConfiguration.ApplicationDataFolder }\\RequirementsData";
+        public static string LogsWorkingDirectory => Path.Combine(WorkingDirectory, "InstallerLogs");
+        public static string WorkingDirectory => Path.Combine(GeneralConfiguration.ApplicationDataFolder, "RequirementsData");
 
         #endregion Internal Class's Properties
 
@@ -127,6 +127,8 @@ namespace TRACC.RequirementsInstaller.Installers
             // Only resolves the service here. Overrides call the base method to get
             // DownloadFileService and then do the real download.
             DownloadFileService = Container.Resolve<IDownloadFileService>();
+            // Each download starts a new list, so a second install runs each setup only once.
+            DownloadedFiles.Clear();
 
             await Task.CompletedTask; return true;
         }
@@ -197,7 +199,7 @@ namespace TRACC.RequirementsInstaller.Installers
 
             // The file name comes from logName unchanged. A name such as "SqlServer" gives
             // "<ApplicationDataFolder>\RequirementsData\InstallerLogs\SqlServer.log".
-            var fileName = $"{LogsWorkingDirectory}\\{logName}.log";
+            var fileName = Path.Combine(LogsWorkingDirectory, $"{logName}.log");
 
             // Appends, so each run adds a new checker/installer block after the earlier ones
             // instead of replacing the file. The writer uses UTF-8 with a 4096-byte buffer.

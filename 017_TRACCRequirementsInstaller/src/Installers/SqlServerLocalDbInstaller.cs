@@ -104,11 +104,11 @@ namespace TRACC.RequirementsInstaller.Installers
                 {
                     CheckerProgress = ReportStarted(3, "Start installing...");
 
-                    CleanupRegistryKey();
-
                     var downloadedFilePath = DownloadedFiles?.FirstOrDefault();
                     if (!string.IsNullOrWhiteSpace(downloadedFilePath) && File.Exists(downloadedFilePath))
                     {
+                        CleanupRegistryKey();
+
                         ZipService.ProgressChangedCommand = new HotCommand<OperationProgress>(progress =>
                         {
                             CheckerProgress = progress;
