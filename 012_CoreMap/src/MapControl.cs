@@ -28,13 +28,11 @@ using Core.Contract.Extensions;
 using Core.Contract.Interfaces;
 using Core.Contract.Params;
 using Core.Contract.Properties;
-using Core.Contract.ScaleSettings;
+using static Core.Contract.ScaleSettings;
 using Core.Contract.Sector;
 using Core.Contract.Sources;
 using Core.Contract.Spitfire;
-using Core.Map.Monitors;
 using Core.Map.Overlays;
-using Core.Service.Database.DataBase;
 using Core.Service.Styles;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
@@ -44,6 +42,8 @@ using ThinkGeo.Core;
 using ThinkGeo.UI.Wpf;
 using TrackMode = ThinkGeo.Core.TrackMode;
 using PointShape = ThinkGeo.Core.PointShape;
+using ZoomLevel = ThinkGeo.Core.ZoomLevel;
+using AppMessageCatalog = Core.Contract.AppMessager;
 
 #endregion
 
@@ -1604,7 +1604,8 @@ namespace Core.Map
                 }
             }
 
-            RaisePropertyChanged("Features");
+            RaisePropertyChanged(nameof(DrawnFeatures));
+            RaisePropertyChanged(nameof(HasDrawnFeatures));
         }
 
         /// <summary>
@@ -1920,7 +1921,7 @@ namespace Core.Map
 
         private void ClearDrawnFeatures(NotificationMessage notificationMessage)
         {
-            if (notificationMessage.Notification != AppMessageCatalog.ClearDrawnFeatures)
+            if (notificationMessage.Notification != AppMessageCatalog.MapControlClearDrawnFeatures)
                 return;
             ClearDrawing();
         }
@@ -2429,7 +2430,7 @@ namespace Core.Map
             {
                 feature
             };
-            var featureCollection = new FeatureCollection(newFeatures);
+            var featureCollection = new FeatureCollection(newFeatures, null);
             featureCollection.Columns = new Collection<FeatureSourceColumn>();
             foreach (var columnValue in feature.ColumnValues)
             {
@@ -2538,7 +2539,8 @@ namespace Core.Map
         {
             if (obj.Notification != AppMessageCatalog.SelectFeatureByPointShapeOnMapControl)
                 return;
-            Select(obj.Content);
+            ClearSelection();
+            UpdateSelectedFeaturesAndRefresh(Select(obj.Content));
         }
 
         /// <summary>
@@ -3013,13 +3015,13 @@ namespace Core.Map
             feature.ColumnValues.Add("Code", Convert.ToString(stopContract.Code));
             feature.ColumnValues.Add("PTNetworkId", Convert.ToString(stopContract.PTNetworkId));
             feature = feature.Project(args);
-            // The three columns are appended so the highlight layer can carry the stop's values.
+            // The three columns are appended once, so the highlight layer can carry the stop's values.
             HighlightedFeatures.Add(feature);
             if (HighlightedFeatures.Columns == null)
                 HighlightedFeatures.Columns = new Collection<FeatureSourceColumn>();
-            HighlightedFeatures.Columns.Add(new FeatureSourceColumn("StopId"));
-            HighlightedFeatures.Columns.Add(new FeatureSourceColumn("Code"));
-            HighlightedFeatures.Columns.Add(new FeatureSourceColumn("PTNetworkId"));
+            foreach (var columnName in new[] { "StopId", "Code", "PTNetworkId" })
+                if (HighlightedFeatures.Columns.All(c => c.ColumnName != columnName))
+                    HighlightedFeatures.Columns.Add(new FeatureSourceColumn(columnName));
             RefreshHighlight();
         }
 

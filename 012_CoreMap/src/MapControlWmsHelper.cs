@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using Core.Contract;
-using Core.Contract.DefaultSettings;
 using Core.Contract.Extensions;
 using Core.Contract.Helpers;
 using Core.Contract.Interfaces;
@@ -12,7 +11,6 @@ using Core.Contract.Sector;
 using Core.Contract.Setting.WMSMapSetting;
 using Core.Contract.Sources;
 using Core.Map.Resources;
-using Core.Map.Sources;
 using PointMap;
 using PointMap.Geometry;
 using ThinkGeo.Core;
@@ -151,7 +149,7 @@ namespace Core.Map
 
             // Only custom WMS backgrounds change the map unit; RemoveBackground always resets it
             // to meters.
-            if (Contract.DefaultSettings.Settings.MapTypeSettings.BackgroundMapType == MapType.Custom)
+            if (Contract.DefaultSettings.Settings.MapTypeSettings.BackgroundMapType == MapType.CustomMap)
                 _mapControl.MapUnit = Contract.DefaultSettings.Settings.MapTypeSettings.CustomMapSetting.GeographyUnit;
         }
 
@@ -164,13 +162,13 @@ namespace Core.Map
             {
                 case MapType.None:
                     return null;
-                case MapType.GoogleMaps:
+                case MapType.GoogleMap:
                     return GetGoogleMapsOverlay();
-                case MapType.BingMaps:
+                case MapType.BingMap:
                     return GetBingMapsOverlay();
                 case MapType.OpenStreetMap:
                     return GetOpenStreetMapOverlay();
-                case MapType.Custom:
+                case MapType.CustomMap:
                     return GetCustomMapsOverlay();
                 case MapType.OsDataHub:
                     return GetOsDataHubMapOverlay();
@@ -190,10 +188,10 @@ namespace Core.Map
             {
                 case MapType.None:
                     return null;
-                case MapType.GoogleMaps:
+                case MapType.GoogleMap:
                     layer = GetGoogleMapsLayer();
                     break;
-                case MapType.BingMaps:
+                case MapType.BingMap:
                     layer = GetBingMapsLayer();
                     break;
                 case MapType.OpenStreetMap:

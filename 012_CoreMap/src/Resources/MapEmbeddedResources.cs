@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Input;
-using Core.Contract.Resources;
 
 namespace Core.Map.Resources
 {
