@@ -202,6 +202,11 @@ namespace TestOLEDB
             }
 
             SendGoodBye(socket);
+
+            // The client answers the GoodBye with its own; waiting for it keeps the connection
+            // open until the client has sent it.
+            NetMQMessage done = null;
+            socket.TryReceiveMultipartMessage(_socket_timeout, ref done);
         }
 
         private static void SendScalarResults(Options opts, NetMQSocket socket)

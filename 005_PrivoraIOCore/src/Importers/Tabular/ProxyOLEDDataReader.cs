@@ -9,6 +9,7 @@ using Privora.IO.Contract;
 using Privora.IO.IPC;
 using NetMQ;
 using NetMQ.Sockets;
+using PointMap.Service;
 using ProtoBuf.Data;
 
 namespace Privora.IO.Core.Importers.Tabular
@@ -137,9 +138,9 @@ namespace Privora.IO.Core.Importers.Tabular
                             {
                                 Command = Commands.Done
                             };
-                            // Done is answered with a Done message before the proxy is closed. The
-                            // proxy may have gone already, so the send waits no longer than the timeout.
-                            socket.TrySendMultipartMessage(_timeout, msgDone.ConvertToNetMQMessage());
+                            // Done is answered with a Done message before the proxy is closed, so
+                            // the proxy can finish.
+                            socket.SendMultipartMessage(msgDone.ConvertToNetMQMessage());
                             break;
                         default:
                             CloseChildProcess(proc);
