@@ -1,4 +1,5 @@
 using AutoMapper;
+using AutoMapper.Configuration;
 using Core.Contract;
 using Core.Contract.Extensions;
 using Core.Contract.Spitfire;
@@ -8,18 +9,23 @@ using Core.Contract.Spitfire.Demographic;
 using Core.Data.Contract.Entities;
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using LinkRestriction = Privora.IO.Contract.GMLRoad.LinkRestriction;
 using ProjectionContract = Core.Contract.Spitfire.ProjectionContract;
 using Microsoft.SqlServer.Types;
-using Core.Contract.Converters.AutoMapperConverters;
+using static Core.Contract.Converters.AutoMapperConverters;
 using Privora.IO.Contract.GMLRoad;
 using Spitfire.Contract;
 using ITNRoadNetworkAddingArgs = Core.Contract.Spitfire.Args.ITNRoadNetworkAddingArgs;
 using CIF = Privora.IO.Contract.CIF;
 using Project = Core.Data.Contract.Entities.Project;
+using Result = Core.Data.Contract.Entities.Result;
 
 namespace Core.Init
 {
+    // Inside the namespace, so it wins over the namespace Core.Service.
+    using Service = Core.Data.Contract.Entities.Service;
+
     /// <summary>
     /// Registers every object mapping the tool uses through the static Mapper, so Init has to run
     /// once at start-up before any Mapper.Map call, or mapping between these pairs has no
@@ -28,12 +34,16 @@ namespace Core.Init
     public static class AutoMapperInit
     {
         /// <summary>
-        /// Calling CreateMap again for a pair that is already registered replaces the earlier
-        /// configuration, so the last registration of a pair in this method is the one that
-        /// applies.
+        /// Builds the static Mapper's configuration in one Initialize call, each pair registered
+        /// once; the lambda's parameter is named Mapper, so the CreateMap lines below go to it.
         /// </summary>
         public static void Init()
         {
+            Mapper.Initialize(Mapper => {
+                // AutoMapper 8 tries each System.Linq.Enumerable extension method on enumerable
+                // sources, the runtime's private ones with generic constraints too, and fails on
+                // those (later versions skip them); only the public ones are kept.
+                ((List<MethodInfo>)((IProfileConfiguration)Mapper).SourceExtensionMethods).RemoveAll(m => !m.IsPublic);
             Mapper.CreateMap<ServiceAssistanceService, ServiceAssistanceServiceContract>().IgnoreAllNonExisting();
             Mapper.CreateMap<ServiceAssistanceServiceContract, ServiceAssistanceService>().IgnoreAllNonExisting();
             Mapper.CreateMap<TripHeaderAssistanceService, TripHeaderAssistanceServiceContract>().IgnoreAllNonExisting();
@@ -81,9 +91,7 @@ namespace Core.Init
             // RoadNetworkFeatureWithStringLocation map onto RoadNetworkFeatureContract.
             Mapper.CreateMap<string, SqlGeometry>().ConvertUsing<GeomtryTypeConverter>();
             Mapper.CreateMap<RoadNetworkFeatureWithStringLocation, RoadNetworkFeatureContract>().IgnoreAllNonExisting();
-            Mapper.CreateMap<Census, CensusAreaContract>().IgnoreAllNonExisting();
             Mapper.CreateMap<Stop, StopContract>().IgnoreAllNonExisting();
-            Mapper.CreateMap<Service, ServiceContract>().IgnoreAllNonExisting();
             Mapper.CreateMap<ServiceContract, Service>().IgnoreAllNonExisting();
             Mapper.CreateMap<DRTService, DRTServiceContract>().IgnoreAllNonExisting();
             Mapper.CreateMap<DRTServiceContract, DRTService>().IgnoreAllNonExisting();
@@ -148,18 +156,11 @@ namespace Core.Init
             Mapper.CreateMap<CensusHeaderContract, CensusFieldName>().IgnoreAllNonExisting();
             Mapper.CreateMap<CensusHeader, CensusHeaderContract>().IgnoreAllNonExisting();
             Mapper.CreateMap<CensusHeaderContract, CensusHeader>().IgnoreAllNonExisting();
-            // The list maps rely on the element maps registered just before them.
-            Mapper.CreateMap<List<CensusHeaderContract>, List<CensusFieldName>>().IgnoreAllNonExisting();
-            Mapper.CreateMap<List<CensusHeader>, List<CensusHeaderContract>>().IgnoreAllNonExisting();
             Mapper.CreateMap<OriginContract, CensusOriginContract>().IgnoreAllNonExisting();
             Mapper.CreateMap<CensusOriginContract, OriginContract>().IgnoreAllNonExisting();
             Mapper.CreateMap<Census, CensusAreaContract>().IgnoreAllNonExisting();
             Mapper.CreateMap<SpitfireProject, ProjectXmlDto>().IgnoreAllNonExisting();
             Mapper.CreateMap<ProjectXmlDto, SpitfireProject>().IgnoreAllNonExisting();
-            Mapper.CreateMap<TripHeader, CIF.Lite.TripHeader>().IgnoreAllNonExisting();
-            Mapper.CreateMap<TripTime, CIF.Lite.TripTime>().IgnoreAllNonExisting();
-            Mapper.CreateMap<TripHeader, Privora.IO.Contract.CIF.Lite.TripHeader>().IgnoreAllNonExisting();
-            Mapper.CreateMap<TripTime, Privora.IO.Contract.CIF.Lite.TripTime>().IgnoreAllNonExisting();
             // Id is ignored, so the destination contract keeps its own Id instead of taking the
             // entity's.
             Mapper.CreateMap<Destination, DestinationContract>()
@@ -185,8 +186,6 @@ namespace Core.Init
                 .ForMember(des => des.RoadNetworkFeatures, opt => opt.Ignore())
                 .ForMember(x => x.HeaderId, z => z.MapFrom(x => x.RoadNetworkId))
                 .IgnoreAllNonExisting();
-            // Registers the same converter a second time.
-            Mapper.CreateMap<string, SqlGeometry>().ConvertUsing<GeomtryTypeConverter>();
             // The header maps alone; Destinations and Points are ignored in both directions, and
             // HeaderId pairs with DestinationHeaderId.
             Mapper.CreateMap<ODHeader<DestinationContract>, DestinationHeader>()
@@ -219,14 +218,6 @@ namespace Core.Init
                 .ForMember(des => des.ResultHeaders, opt => opt.Ignore());
             Mapper.CreateMap<Project, SpitfireProject>().IgnoreAllNonExisting();
 
-            // This pair is registered several times in this method; the later registration without
-            // the substitutions is the one that applies, so moving or removing lines changes how
-            // null dates come out.
-            Mapper.CreateMap<TripHeader, CIF.Lite.TripHeader>()
-                .ForMember(trip => trip.StartDate, opt => opt.NullSubstitute(DateTime.MinValue))
-                .ForMember(trip => trip.EndDate, opt => opt.NullSubstitute(DateTime.MaxValue))
-                .IgnoreAllNonExisting();
-            Mapper.CreateMap<TripTime, CIF.Lite.TripTime>().IgnoreAllNonExisting();
             Mapper.CreateMap<CIF.Lite.Service, Service>().IgnoreAllNonExisting();
             Mapper.CreateMap<CIF.Lite.Stop, Stop>().IgnoreAllNonExisting();
             Mapper.CreateMap<CIF.Lite.RouteDirection, RouteDirection>().IgnoreAllNonExisting();
@@ -252,7 +243,6 @@ namespace Core.Init
             // OperatorAccessibilityBookings is ignored, so bookings are not exported when a
             // service is mapped.
             Mapper.CreateMap<Service, CIF.Lite.Service>().IgnoreAllNonExisting().ForMember(des => des.OperatorAccessibilityBookings, opt => opt.Ignore());
-            Mapper.CreateMap<Stop, CIF.Lite.Stop>().IgnoreAllNonExisting();
             Mapper.CreateMap<RouteDirection, CIF.Lite.RouteDirection>().IgnoreAllNonExisting();
             Mapper.CreateMap<RouteHeader, CIF.Lite.RouteHeader>().IgnoreAllNonExisting();
             Mapper.CreateMap<RouteStop, CIF.Lite.RouteStop>().IgnoreAllNonExisting();
@@ -260,7 +250,6 @@ namespace Core.Init
             Mapper.CreateMap<TripTime, CIF.Lite.TripTime>().IgnoreAllNonExisting();
             Mapper.CreateMap<ComparedResult, Result>().IgnoreAllNonExisting();
             Mapper.CreateMap<Result, ComparedResult>().IgnoreAllNonExisting();
-            Mapper.CreateMap<ResultHeaderEntity, ResultHeaderContract>().IgnoreAllNonExisting().ForMember(des => des.Results, opt => opt.Ignore());
             Mapper.CreateMap<Stop, CIF.Lite.Stop>().IgnoreAllNonExisting();
             Mapper.CreateMap<vwPTNetworkSummary, PTNetworkSummary>().IgnoreAllNonExisting();
 
@@ -287,10 +276,11 @@ namespace Core.Init
             // on the day of mapping, so the date part changes from day to day and only the time of
             // day carries meaning.
             Mapper.CreateMap<PTALResultHeader, PTALResultHeaderContract>().ForMember(x => x.HeaderId, z => z.MapFrom(x => x.PTALResultHeaderId))
-                .ForMember(x => x.CalculationMode, z => z.Ignore()).ForMember(x => x.WorkingPeriodArrivalTime, z => z.MapFrom(x => DateTime.Today + x.BeginTime))
-                .ForMember(x => x.WorkingPeriodDepartureTime, z => z.MapFrom(x => DateTime.Today + x.EndTime)).ForMember(x => x.WorkingPeriodWeekDay, z => z.MapFrom(x => x.WorkingDay.ToString())).ForMember(x => x.VehicleDistanceCatchment, opt => opt.Ignore())
+                .ForMember(x => x.CalculationMode, z => z.Ignore()).ForMember(x => x.WorkingPeriodArrivalTime, z => z.MapFrom(x => DateTime.Today + x.EndTime))
+                .ForMember(x => x.WorkingPeriodDepartureTime, z => z.MapFrom(x => DateTime.Today + x.BeginTime)).ForMember(x => x.WorkingPeriodWeekDay, z => z.MapFrom(x => x.WorkingDay.ToString())).ForMember(x => x.VehicleDistanceCatchment, opt => opt.Ignore())
                 .ForMember(x => x.VehicleTimeReliability, opt => opt.Ignore()).ForMember(x => x.Results, z => z.Ignore()).ForMember(x => x.OriginHeaderName, z => z.Ignore())
                 .IgnoreAllNonExisting();
+            });
         }
     }
 }

@@ -104,16 +104,12 @@ namespace Core.Contract.Extensions
         }
 
         /// <summary>
-        /// Ignores every destination member that no source member of the same name fills, so the
-        /// map needs no entry for them.
+        /// Leaves destination members that no source member fills out of the map's validation, so
+        /// the map needs no entry for them; members mapped explicitly keep their mapping.
         /// </summary>
         public static IMappingExpression<TSource, TDestination> IgnoreAllNonExisting<TSource, TDestination>(this IMappingExpression<TSource, TDestination> expression)
         {
-            foreach (var property in typeof(TDestination).GetProperties().Where(p => p.CanWrite && typeof(TSource).GetProperty(p.Name) == null))
-            {
-                expression.ForMember(property.Name, o => o.Ignore());
-            }
-            return expression;
+            return expression.ValidateMemberList(MemberList.None);
         }
 
         private static ProjectionConverter Open(ProjectionArgs projectionArgs)

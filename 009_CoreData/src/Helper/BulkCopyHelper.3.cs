@@ -16,13 +16,12 @@ namespace Core.Data.Helper
         }
 
         /// <summary>
-        /// Bulk-copy progress handler. Each event reports a batch, so the running total is what
-        /// gets reported.
+        /// Bulk-copy progress handler. RowsCopied already counts every row of the copy so far, so
+        /// it is what gets reported.
         /// </summary>
         private void SQLBulkCopySqlRowsCopied(object sender, SqlRowsCopiedEventArgs e)
         {
-            // Keep a running sum. One event's RowsCopied alone would not show overall progress.
-            _rowsCopied = _rowsCopied + e.RowsCopied;
+            _rowsCopied = e.RowsCopied;
             var f = Math.Round((_rowsCopied / NumberOfRecords) * 100);
             if (NotificationProcess)
             {

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Core.Contract.LicenseCenter;
 using Core.Contract.LicenseCenter.ConcurrentLicense;
+using Core.Service.LicenseCenter.ConcurrentLicense;
 
 namespace Core.Service.LicenseCenter
 {
@@ -19,10 +20,14 @@ namespace Core.Service.LicenseCenter
         private readonly ILicenseManager _licenseManager;
         private readonly IConcurrentLicenseService _concurrentLicenseService;
 
-        public TraccLicenseService(ILicenseManager licenseManager, IConcurrentLicenseService concurrentLicenseService)
+        /// <summary>
+        /// The concurrent licence is asked through the stand-in for its server (see
+        /// ConcurrentLicenseService), made here so that the container needs no scan to find it.
+        /// </summary>
+        public TraccLicenseService(ILicenseManager licenseManager)
         {
             _licenseManager = licenseManager;
-            _concurrentLicenseService = concurrentLicenseService;
+            _concurrentLicenseService = new ConcurrentLicenseService(licenseManager);
             LicenseStatus = LicenseStatusEnum.NotEvaluated;
             ExtraLicenseInformation = new Dictionary<string, string>();
         }
