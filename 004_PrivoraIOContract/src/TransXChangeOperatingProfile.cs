@@ -75,19 +75,8 @@ namespace Privora.IO.Contract
 
     [Serializable]
     [XmlType(Namespace = "http://www.transxchange.org.uk/")]
-    public class BankHolidayOperation
+    public class BankHolidayOperation : SpecialDaysOperation
     {
-        public BankHolidayOperation()
-        {
-            DaysOfOperations = new List<OperatingDays>();
-            DaysOfNonOperations = new List<OperatingDays>();
-        }
-
-        [XmlElement("DaysOfOperation")]
-        public List<OperatingDays> DaysOfOperations { get; set; }
-
-        [XmlElement("DaysOfNonOperation")]
-        public List<OperatingDays> DaysOfNonOperations { get; set; }
     }
 
     /// <summary>
