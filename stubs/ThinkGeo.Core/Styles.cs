@@ -57,7 +57,12 @@ namespace ThinkGeo.Core
 
     public enum PointSymbolType
     {
-        Circle
+        Circle,
+        Square,
+        Triangle,
+        Cross,
+        Star,
+        Diamond
     }
 
     public class GeoFont

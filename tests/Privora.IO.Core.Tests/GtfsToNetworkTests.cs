@@ -85,6 +85,24 @@ namespace Privora.IO.Core.Tests
         }
 
         [Fact]
+        public void StopSequencesWithGapsAndRowsOutOfOrderKeepStopOrderAndNextStops()
+        {
+            var feed = Feed();
+            AddTrip(feed, "G1", "R1", "WK", DirectionType.OneDirection);
+            foreach (var (stop, minutes, sequence) in new[] { ("S3", 10, 30u), ("S1", 0, 10u), ("S2", 5, 20u) })
+            {
+                var time = new TimeOfDay { Hours = 8, Minutes = minutes };
+                feed.StopTimes.Add(new StopTime { TripId = "G1", StopId = stop, StopSequence = sequence, ArrivalTime = time, DepartureTime = time });
+            }
+
+            var network = new Converter(feed, Mapper).Convert(Monday, Monday.AddDays(6));
+
+            Assert.Equal(new[] { 1, 2, 3 }, network.RouteStops.OrderBy(x => x.StopSequence).Select(x => x.StopId));
+            Assert.Equal(new[] { (1, 800, 2, 805, 805), (2, 805, 3, 810, 810), (3, 810, -1, -1, -1) },
+                network.TripTimes.Select(x => (x.StopId, x.DepartureTime, x.NextStopId, x.NextStopArrivalTime, x.NextStopDepartureTime)));
+        }
+
+        [Fact]
         public void StopsMissingFromTheFeedBecomeSuspendedStops()
         {
             var feed = Feed();

@@ -68,8 +68,8 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
 
         public Dictionary<string, Calendar> ServiceCalendarsDictionary;
         /// <summary>
-        /// The lookup is built on first read and reused; each read still hands out a new Lazy
-        /// wrapping it.
+        /// Each trip's stop times in stop sequence order. The lookup is built on first read and
+        /// reused; each read still hands out a new Lazy wrapping it.
         /// </summary>
         public Lazy<ILookup<string, StopTime>> TripIdStops
         {
@@ -80,7 +80,7 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
                 if (_tripIdStops == null)
                 {
 
-                    _tripIdStops = GTFSFeed.StopTimes.ToLookup(x => x.TripId, x => x);
+                    _tripIdStops = GTFSFeed.StopTimes.OrderBy(x => x.StopSequence).ToLookup(x => x.TripId, x => x);
 
                 }
 
@@ -227,13 +227,9 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
         internal StopTime GetNextStopTime(string tripId, uint sequence)
         {
 
-            StopTime stopTime;
-
-            // Assumes stop sequences run in steps of one; on a gap this returns null. An unknown
-            // trip id throws KeyNotFoundException.
-            StopTimesSequence[tripId].TryGetValue(sequence + 1, out stopTime);
-
-            return stopTime;
+            // The stop time with the next higher sequence, or null at the trip's last stop. An
+            // unknown trip id throws KeyNotFoundException.
+            return StopTimesSequence[tripId].Where(x => x.Key > sequence).OrderBy(x => x.Key).Select(x => x.Value).FirstOrDefault();
 
         }
 
