@@ -229,7 +229,7 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
 
             // The stop time with the next higher sequence, or null at the trip's last stop. An
             // unknown trip id throws KeyNotFoundException.
-            return StopTimesSequence[tripId].Where(x => x.Key > sequence).OrderBy(x => x.Key).Select(x => x.Value).FirstOrDefault();
+            return StopTimesSequence[tripId].Values.Where(x => x.StopSequence > sequence).MinBy(x => x.StopSequence);
 
         }
 
