@@ -51,7 +51,7 @@ namespace Privora.Corelib.Common.HotBase
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Tuple.Create(Name, Value).GetHashCode();
         }
 
         public override string ToString()
