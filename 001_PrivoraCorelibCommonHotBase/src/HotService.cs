@@ -56,7 +56,7 @@ namespace Privora.Corelib.Common.HotBase
         /// </summary>
         public override bool Equals(object obj) => obj is HotService x && x.GetType() == GetType() && x.Name == Name;
 
-        public override int GetHashCode() => base.GetHashCode();
+        public override int GetHashCode() => Name.GetHashCode();
         
         public override string ToString() =>
             $"{base.ToString()} | {LifeTracker} | HistoryEnabled: {HistoryLogger.Enabled}, LastHistory: {HistoryLogger.GetLastHistory()}";
