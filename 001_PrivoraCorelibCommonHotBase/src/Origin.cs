@@ -85,10 +85,10 @@ namespace Privora.Corelib.Common.HotBase
             if (comparableFunc == null)
                 throw new ArgumentNullException(nameof(comparableFunc));
 
-            // Requires an exact type match, so an instance of a subclass never equals an instance
-            // of T.
+            // Requires an exact match with this instance's runtime type, so an instance of a
+            // subclass never equals an instance of its base type.
             return comparableObject != null &&
-                   comparableObject.GetType() == typeof(T) &&
+                   comparableObject.GetType() == GetType() &&
                    comparableFunc(comparableObject);
         }
 
