@@ -27,6 +27,10 @@ namespace Privora.Corelib.Common.Extensions
 
             process.Exited += (sender, args) => processTaskCompletionSource.TrySetResult(true);
 
+            // The process may have exited before the handler was attached.
+            if (process.HasExited)
+                processTaskCompletionSource.TrySetResult(true);
+
             // A default token can never be cancelled, so it needs no registration.
             if (!token.Equals(default))
                 token.Register(() => processTaskCompletionSource.TrySetCanceled());
