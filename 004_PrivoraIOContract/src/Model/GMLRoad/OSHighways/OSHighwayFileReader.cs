@@ -173,7 +173,14 @@ namespace Privora.IO.Contract.Model.GMLRoad.OSHighways
                         PostProcessingQueueItem<T> item;
                         _queuePostProcessing.TryDequeue(out item);
 
-                        PostProcessing(item.FeatureCollection);
+                        try
+                        {
+                            PostProcessing(item.FeatureCollection);
+                        }
+                        catch (Exception e)
+                        {
+                            Exceptions.Add(new RoadImporterException("Post processing failure", string.Empty, e.Message));
+                        }
 
                         Setting.Notifier("Post Processing", item.TotalByteLength / 3L);
                     }
