@@ -56,12 +56,14 @@ namespace Privora.IO.Core.Tests
             var feed = Feed();
             AddTrip(feed, "F1", "R1", "WK", DirectionType.OneDirection, ("S1", "08:00"), ("S2", "08:05"), ("S3", "08:10"));
             feed.Frequencies.Add(new Frequency { TripId = "F1", StartTime = "08:00:00", EndTime = "09:00:00", HeadwaySecs = "1800" });
+            // A window past midnight, with hours of 24 or more as feeds write them.
+            feed.Frequencies.Add(new Frequency { TripId = "F1", StartTime = "24:30:00", EndTime = "24:30:00", HeadwaySecs = "1800" });
 
             var network = new Converter(feed, Mapper).Convert(Monday, Monday.AddDays(6));
 
-            Assert.Equal(3, network.TripHeaders.Select(x => x.TripHeaderId).Distinct().Count());
+            Assert.Equal(4, network.TripHeaders.Select(x => x.TripHeaderId).Distinct().Count());
             var firstDepartures = network.TripHeaders.Select(h => network.TripTimes.Where(t => t.TripHeaderId == h.TripHeaderId).ToList()).ToList();
-            Assert.Equal(new[] { 800, 830, 900 }, firstDepartures.Select(x => x[0].DepartureTime).OrderBy(x => x));
+            Assert.Equal(new[] { 800, 830, 900, 2430 }, firstDepartures.Select(x => x[0].DepartureTime).OrderBy(x => x));
             Assert.All(firstDepartures, x => Assert.Equal(3, x.Count));
             // The next stop's times move with the run, so no link runs backwards.
             Assert.Contains(network.TripTimes, x => x.DepartureTime == 830 && x.NextStopArrivalTime == 835);

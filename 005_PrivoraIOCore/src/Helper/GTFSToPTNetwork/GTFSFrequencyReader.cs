@@ -30,8 +30,8 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
             var tripTimesResult = new List<TripTime>();
             foreach (var frequencyInfo in frequencies)
             {
-                double startTime = TimeSpan.Parse(frequencyInfo.StartTime).TotalSeconds; //In seconds
-                double endTime = TimeSpan.Parse(frequencyInfo.EndTime).TotalSeconds; //In seconds
+                double startTime = ParseSecondsOfDay(frequencyInfo.StartTime); //In seconds
+                double endTime = ParseSecondsOfDay(frequencyInfo.EndTime); //In seconds
                 int freqInSeconds = Int32.Parse(frequencyInfo.HeadwaySecs);
                 // Both ends of the window are inclusive: start 06:00, end 07:00 and headway 1800
                 // give departures at 06:00, 06:30 and 07:00.
@@ -54,6 +54,15 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
                 }
             }
             return new Tuple<IEnumerable<TripHeader>, IEnumerable<TripTime>>(tripHeaders, tripTimesResult);
+        }
+
+        private static double ParseSecondsOfDay(string time)
+        {
+            // GTFS times may have hours of 24 or more for service past midnight.
+            var parts = time.Trim().Split(':');
+            return Int32.Parse(parts[0], CultureInfo.InvariantCulture) * 3600
+                + (parts.Length > 1 ? Int32.Parse(parts[1], CultureInfo.InvariantCulture) * 60 : 0)
+                + (parts.Length > 2 ? Int32.Parse(parts[2], CultureInfo.InvariantCulture) : 0);
         }
 
         private static void UpdateTimes(IEnumerable<TripTime> copiedTripTimes,
