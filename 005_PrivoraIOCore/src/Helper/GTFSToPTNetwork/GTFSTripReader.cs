@@ -38,7 +38,7 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
 
         /// <summary>
         /// Keyed by service id only, so the first date range requested for a service is reused for
-        /// any later range within the same reader.
+        /// any later range within the same call.
         /// </summary>
         public static IDictionary<string, IEnumerable<DateTime>> CalendarDatesCache { get; private set; }
 
@@ -66,9 +66,10 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
             var tripHeaders = new List<TripHeader>();
             var tripTimes = new List<TripTime>();
             var trips = GtfsFeed.Trips.ToLookup(trip => trip.RouteId, trip => trip);
-            // Clears range expansions from earlier calls so range lookups start from an empty
-            // cache.
+            // Clears range expansions and intersections from earlier calls so range lookups start
+            // from an empty cache.
             DateTimeDictionaryCache.Reset();
+            CalendarDatesCache.Clear();
             foreach (var service in services)
             {
                 var routeId = GTFSReaderData.RouteIds[service.ServiceId];
@@ -375,8 +376,8 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
 
         private List<TripTime> GetTripTimesByTripId(string tripId, int tripHeaderId)
         {
-            // Stop times come back ordered by departure, not by stop sequence; missing next-stop
-            // times and ids use -1.
+            // Stop times keep the stop sequence order of TripIdStops; missing next-stop times and
+            // ids use -1.
             return GTFSReaderData.TripIdStops.Value[tripId].Select(x =>
             {
                 var nextStop = GTFSReaderData.GetNextStopTime(tripId, x.StopSequence);
@@ -392,7 +393,7 @@ namespace Privora.IO.Core.Helper.GTFSToPTNetwork
                 tripTime.NextStopDepartureTime = nextStop == null || nextStop.DepartureTime == null ? MissingStopId : nextStop.DepartureTime.Value.ToPTTime();
 
                 return tripTime;
-            }).OrderBy(x => x.DepartureTime).ToList();
+            }).ToList();
         }
 
         /// <summary>
