@@ -30,10 +30,9 @@ namespace Privora.IO.Core.Helper.PTNetworkToGTFS
                     StopSequence = (uint)x.StopSequence,
                     TripId = tripHeader.TripHeaderId.ToString(CultureInfo.InvariantCulture)
                 }).ToList();
-                // "where" only moves forward, so each timed stop is searched for from the last
-                // matched position onward. If stops are A,B,A and the times are for A then A, the
-                // second A re-matches index 0, because the search starts at the last match rather
-                // than after it.
+                // "where" only moves forward, so each timed stop is searched for from just after
+                // the last matched position onward. If stops are A,B,A and the times are for A then
+                // A, the second A matches index 2, because the search starts after the last match.
                 var where = 0;
                 for (var i = 0; i < tripHeaderStopTimes.Count(); i++)
                 {
@@ -43,7 +42,7 @@ namespace Privora.IO.Core.Helper.PTNetworkToGTFS
                     // dropped.
                     if (offset <= -1) continue;
                     where += offset;
-                    var stopTime = tripTimeStops[where];
+                    var stopTime = tripTimeStops[where++];
                     stopTime.DepartureTime = FromPtTime(tripTime.DepartureTime);
                     stopTime.ArrivalTime = FromPtTime(tripTime.ArrivalTime);
                 }
