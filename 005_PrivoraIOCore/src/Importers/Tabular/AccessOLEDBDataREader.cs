@@ -48,15 +48,13 @@ namespace Privora.IO.Core.Importers.Tabular
                 {
                     OledbConnection.Open();
                 }
-                // Tables are found through the table-constraints schema, so a table with no
-                // constraint is not listed.
-                var constraintTable = OledbConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Table_Constraints, null);
-                if (constraintTable != null)
+                // Tables are found through the tables schema, restricted to the TABLE type.
+                var tablesTable = OledbConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
+                if (tablesTable != null)
                 {
-                    var tablesNames = constraintTable.Select(" TABLE_NAME not like '%MSys%'").ToList(); // get all the tables without the system tables.
+                    var tablesNames = tablesTable.Select(" TABLE_NAME not like '%MSys%'").ToList(); // get all the tables without the system tables.
                     var viewTable = OledbConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Views, null);
-                    // Views are added, and duplicate names from several constraints on one table
-                    // are dropped below.
+                    // Views are added, and duplicate names are dropped below.
                     tablesNames.AddRange(viewTable.Select().ToList());
                     List<string> data = new List<string>(tablesNames.Count());
 
