@@ -43,6 +43,11 @@ namespace Privora.IO.Core.Tests
             var noHeader = new ExcelImporter(_xlsx).GetRows("Stops$", 1);
             Assert.Equal(new object[] { "NAME", "STAGE" }, noHeader.Rows[0].ItemArray);
             Assert.Equal("F2", noHeader.Columns[1].ColumnName);
+
+            // An apostrophe in the path stays inside the quoted data source.
+            var quoted = Directory.CreateDirectory(Path.Combine(_folder, "Dave's files")).FullName;
+            File.Copy(_xlsx, Path.Combine(quoted, "stops.xlsx"));
+            AssertStops(new ExcelImporter(Path.Combine(quoted, "stops.xlsx"), true), "Stops$", "Zones$");
         }
 
         [Fact]

@@ -112,7 +112,7 @@ namespace Privora.IO.Core.Importers.Tabular
             }
             if (!string.IsNullOrEmpty(datasource))
             {
-                parts.Add("Data Source='" + datasource + "'");
+                parts.Add("Data Source='" + datasource.Replace("'", "''") + "'");
             }
             return string.Join(";", parts);
         }
