@@ -58,6 +58,9 @@ namespace Privora.IO.Core.Tests
             var csv = new QueryableImporter(_csv, new ProxyOLEDDataReader(_csv, TextProperties));
             AssertStops(csv, "stops#csv");
             Assert.Equal(new[] { "NAME", "STAGE" }, csv.GetColumnsNames("stops#csv"));
+            // The proxy is told which file's columns to give.
+            File.WriteAllText(Path.Combine(_folder, "zones.csv"), "ZONE\nA\n");
+            Assert.Equal(new[] { "ZONE" }, csv.GetColumnsNames("zones#csv"));
 
             // A failure in the proxy comes back as an exception with its message.
             var error = Assert.Throws<Exception>(() => csv.GetRows("missing#csv"));

@@ -74,9 +74,8 @@ namespace Privora.IO.Core.Importers.Tabular
         public override List<string> GetColumnsNames(string dataHolderName)
         {
             IPCMessage command = new IPCMessage { Command = Commands.GetColumnsNames };
-            // The data holder name is not sent, so the proxy receives only its command and the
-            // file.
-            return (List<string>)ExecuteCommand(command, "");
+            // The data holder name is passed to the proxy as the query argument.
+            return (List<string>)ExecuteCommand(command, dataHolderName);
         }
 
         /// <summary>
