@@ -61,7 +61,12 @@ namespace Privora.IO.Core.Importers.TicketMachine
                     }
 
                     
-                    // A duplicate from-stage in the first column makes Add throw.
+                    // A duplicate from-stage in the first column is recorded and its row skipped.
+                    if (fares.ContainsKey(stage))
+                    {
+                        Exceptions.Add(new InvalidCellException(FileName, sheetName, "Stage Id - duplicate", i, 0, from));
+                        continue;
+                    }
                     fares.Add(stage, new Dictionary<int, int>());
                     // Matches only digits wrapped in parentheses, e.g. "Town (12)" gives "12".
                     Regex rgx = new Regex("(?<=\\()\\d+(?=\\))");
@@ -107,9 +112,14 @@ namespace Privora.IO.Core.Importers.TicketMachine
                                 continue;
                             }
 
-                        // Convert.ToInt16 throws for values outside the short range or with
-                        // decimals, before the range checks below can run.
-                        int fare = from.IsNumeric() ? Convert.ToInt16(from) : 0;
+                        // A numeric cell that is not a whole number is recorded and skipped
+                        // before the range checks below run.
+                        int fare = 0;
+                        if (from.IsNumeric() && !int.TryParse(from, out fare))
+                        {
+                            Exceptions.Add(new InvalidCellException(FileName, sheetName, "Fare Price - not a whole number", i, jj, from));
+                            continue;
+                        }
 
                         // Fares are accepted only from 0 to 1000 inclusive.
                         if (fare > 1000)
