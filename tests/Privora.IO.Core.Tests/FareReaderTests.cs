@@ -35,11 +35,13 @@ namespace Privora.IO.Core.Tests
                 ("Adult fares", new[] { new object[] { "Adult" }, new object[] { 1, "Town (1)" }, new object[] { 2, 150, "Mill (2)" }, new object[] { 3, 200, 120, "Park (3)" }, new object[] { "Service 12" } }),
                 ("Child", new[] { new object[] { "Child" }, new object[] { 1, "Town (1)" }, new object[] { 2, "free", "Mill (2)" }, new object[] { 7, 100, 60, "Park (3)" } }),
                 ("Blank", new[] { new object[] { "nothing yet" } }),
-                ("Notes", new[] { new object[] { "not a chart" }, new object[] { "at all" } })),
+                ("Notes", new[] { new object[] { "not a chart" }, new object[] { "at all" } }),
+                ("Senior", new[] { new object[] { "Senior" }, new object[] { 1, "Town (1)" }, new object[] { 2, 1.5, "Mill (2)" } })),
                 "Inbound", "Outbound", new[] { "Notes" }, Naptan);
             var vixErg = new VixErgFareReader(TestFiles.Workbook(Path.Combine(_folder, "vixerg.xlsx"), Inbound, Outbound,
                 ("Adult fares", new[] { new object[] { "Fare table" }, new object[] { "Stage", "Stop" }, new object[] { 1, "Town", "1 Town" }, new object[] { 2, "Mill", 150, "2 Mill" }, new object[] { 3, "Park", 200, 120, "3 Park" } }),
-                ("Child", new[] { new object[] { "Stage", "Stop" }, new object[] { 1, "Town", "1 Town" }, new object[] { 2, "Mill", 1500, "2 Mill" } })),
+                ("Child", new[] { new object[] { "Stage", "Stop" }, new object[] { 1, "Town", "1 Town" }, new object[] { 2, "Mill", 1500, "2 Mill" } }),
+                ("Senior", new[] { new object[] { "Stage", "Stop" }, new object[] { 1, "Town", "1 Town" }, new object[] { 2, "Mill", 1.5, "2 Mill" } })),
                 "Inbound", "Outbound", new string[0], Naptan);
 
             foreach (var service in new[] { ticketer.Read(), vixErg.Read() })
@@ -55,8 +57,12 @@ namespace Privora.IO.Core.Tests
             Assert.Collection(ticketer.Exceptions,
                 e => Assert.IsType<EmptySheetException>(e),
                 e => Assert.Equal((2, 1, "free"), (((InvalidCellException)e).Row, ((InvalidCellException)e).Column, ((InvalidCellException)e).Value)),
-                e => Assert.Equal("7", Assert.IsType<InvalidStageIdException>(e).Value));
-            Assert.Contains("> 1000", Assert.IsType<InvalidCellException>(Assert.Single(vixErg.Exceptions)).Message);
+                e => Assert.Equal("7", Assert.IsType<InvalidStageIdException>(e).Value),
+                e => Assert.Equal((2, 1, "1.5"), (((InvalidCellException)e).Row, ((InvalidCellException)e).Column, ((InvalidCellException)e).Value)));
+            // A fare that is not a whole number is reported, not thrown.
+            Assert.Collection(vixErg.Exceptions,
+                e => Assert.Contains("> 1000", Assert.IsType<InvalidCellException>(e).Message),
+                e => Assert.Equal("1.5", Assert.IsType<InvalidCellException>(e).Value));
         }
     }
 }

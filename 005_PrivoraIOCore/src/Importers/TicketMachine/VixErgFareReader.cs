@@ -45,7 +45,7 @@ namespace Privora.IO.Core.Importers.TicketMachine
                     int.TryParse(from, out stage);
                     // TryParse leaves 0 on failure, so unparsable and zero stage ids are both
                     // reported.
-                    if (stage == 0 || !validStageIds.Contains(stage))
+                    if (stage == 0 || !validStageIds.Contains(stage) || fares.ContainsKey(stage))
                     {
                         Exceptions.Add(new InvalidStageIdException(Filename, sheetName, i, 0, from));
                         continue;
@@ -94,8 +94,14 @@ namespace Privora.IO.Core.Importers.TicketMachine
                                 continue;
                             }
 
-                        // Convert.ToInt16 throws on decimals or values beyond the short range.
-                        int fare = from.IsNumeric()?Convert.ToInt16(from):0;
+                        // Decimals or values beyond the short range are reported as invalid cells.
+                        short parsedFare = 0;
+                        if (from.IsNumeric() && !short.TryParse(from, out parsedFare))
+                        {
+                            Exceptions.Add(new InvalidCellException(FileName, sheetName, "Fare Price - invalid number", i, jj, from));
+                            continue;
+                        }
+                        int fare = parsedFare;
 
                         if (fare > 1000)
                         {
