@@ -263,13 +263,14 @@ namespace Core.Contract.Sources
 
                 // For example min 0, max 10 and factor 4 give an interval of 2.5 and the ranges
                 // 0–2.5, 2.5–5, 5–7.5 and 7.5–10. The interval is rounded to 5 decimals, so the
-                // last upper bound can differ slightly from the maximum.
+                // last upper bound is set to the maximum itself.
                 var min = Convert.ToDouble(table.Rows[0][0]);
-                var interval = Math.Round(((Convert.ToDouble(table.Rows[0][1]) - min) / factor), 5);
+                var max = Convert.ToDouble(table.Rows[0][1]);
+                var interval = Math.Round(((max - min) / factor), 5);
                 for (int i = 0; i < factor; i++)
                 {
                     var lowerValue = min + (i * interval);
-                    var upperValue = lowerValue + interval;
+                    var upperValue = i == (factor - 1) ? max : lowerValue + interval;
                     var rangeFilter = new RangeFilter(this, lowerValue, upperValue);
 
                     // Only the first range includes its lower bound and only the last includes its
