@@ -23,10 +23,10 @@ namespace Core.Contract.Spitfire
         /// <summary>
         /// Constructor.
         /// </summary>
-        public CensusHeaderContract(string headerName, string headerDescription)
+        public CensusHeaderContract(string headerName, string headerDescription) : this()
         {
-            // This constructor leaves CensusContracts null. The Guid is still set by the implicit
-            // base constructor call.
+            // This constructor chains to the parameterless one, which creates CensusContracts. The
+            // Guid is still set by the base constructor call.
             Name = headerName;
             Description = headerDescription;
         }
