@@ -22,7 +22,7 @@ namespace Core.Contract.Spitfire
 				{
 					sum = IgnoreValue;
 				}
-				else
+				else if (Result.TotalJourneyTime.HasValue)
 				{
 					sum = Result.TotalJourneyTime.Value + TotalJourneyTime2;
 				}
