@@ -305,6 +305,7 @@ namespace Core.Contract.Styles
         /// </summary>
         public string this[string columnName] => CheckValidation(columnName);
 
+        [field: NonSerialized]
         public event EventHandler DisplayTextStyleChanged;
         protected virtual void OnStyleChanged()
         {
