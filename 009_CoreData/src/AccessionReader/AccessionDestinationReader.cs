@@ -48,11 +48,13 @@ namespace Core.Data.AccessionReader
         {
             // Both tables are filtered to the requested set ids, e.g. ids {3,7} gives
             // "DestinationSetID in (3,7)". CopyToDataTable throws when no row matches, so every id
-            // must exist in both tables.
+            // must exist in the sets table; sets without points give an empty points table.
+            var destinations = AccessFileImporter.GetRows(AccessionTableNames.tbl_Destinations.ToString());
+            var destinationRows = destinations.Select($"DestinationSetID in ({string.Join(",", ids)})");
             return new Dictionary<AccessionTableNames, DataTable>
             {
                 {AccessionTableNames.tbl_DestinationSets, AccessFileImporter.GetRows(AccessionTableNames.tbl_DestinationSets.ToString()).Select($"DestinationSetID in ({string.Join(",", ids)})").CopyToDataTable()},
-                {AccessionTableNames.tbl_Destinations, AccessFileImporter.GetRows(AccessionTableNames.tbl_Destinations.ToString()).Select($"DestinationSetID in ({string.Join(",", ids)})").CopyToDataTable()}
+                {AccessionTableNames.tbl_Destinations, destinationRows.Length > 0 ? destinationRows.CopyToDataTable() : destinations.Clone()}
              };
         }
 
