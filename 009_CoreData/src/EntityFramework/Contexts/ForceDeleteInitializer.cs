@@ -19,6 +19,7 @@ namespace Core.Data.EntityFramework.Contexts
             // Rolls back other connections at once so the inner initializer gets sole access; the
             // database name is fixed in the command.
             context.Database.ExecuteSqlCommand(
+                TransactionalBehavior.DoNotEnsureTransaction,
                 string.Format("ALTER DATABASE Tocrates SET SINGLE_USER WITH ROLLBACK IMMEDIATE")
                 );
             _initializer.InitializeDatabase(context);
