@@ -514,7 +514,7 @@ namespace Core.Data.EntityFramework.Contexts
                 Car5 = 0,
                 RevCar5 = 0,
                 Car6 = 0,
-                RevCar6 = 30,
+                RevCar6 = 0,
                 WalkSpeed = 4.8,
                 ReverseWalkSpeed = 4.8,
                 CycleSpeed = 4.8,
