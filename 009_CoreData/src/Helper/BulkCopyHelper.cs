@@ -56,7 +56,7 @@ namespace Core.Data.Helper
                     BulkSaveToDataBase(dt, transaction, currentConnection);
                     transaction.Commit();
                 }
-                catch (TimeoutException)
+                catch (SqlException ex) when (ex.Number == -2)
                 {
                     var totalRows = dt.Rows.Count;
                     var i = 0;
