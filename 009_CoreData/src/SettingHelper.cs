@@ -76,6 +76,7 @@ namespace Core.Data
         {
             // Raises any chunk size below 1000 to 1000 and persists it, e.g. 500 becomes 1000;
             // 1000 or more is left as is.
+            s_defaultSettingsCache = s_defaultSettingsCache ?? Load();
             if (s_defaultSettingsCache.DataBaseSettings.BulkCopyChunkSize < 1000)
             {
                 s_defaultSettingsCache.DataBaseSettings.BulkCopyChunkSize = 1000;
