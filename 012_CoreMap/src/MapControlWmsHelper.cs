@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using Core.Contract;
@@ -498,24 +499,27 @@ namespace Core.Map
                 // double.Parse throw.
                 if (bboxes.Length == 4)
                 {
-                    var maxx = double.Parse(bboxes[2]);
-                    var minx = double.Parse(bboxes[0]);
-                    var maxy = double.Parse(bboxes[3]);
-                    var miny = double.Parse(bboxes[1]);
+                    var maxx = double.Parse(bboxes[2], CultureInfo.InvariantCulture);
+                    var minx = double.Parse(bboxes[0], CultureInfo.InvariantCulture);
+                    var maxy = double.Parse(bboxes[3], CultureInfo.InvariantCulture);
+                    var miny = double.Parse(bboxes[1], CultureInfo.InvariantCulture);
 
                     maxx = maxx > maxLon ? maxLon : maxx;
                     minx = minx < minLon ? minLon : minx;
                     maxy = maxy > maxLat ? maxLat : maxy;
                     miny = miny < minLat ? minLat : miny;
 
-                    // Doubles are written with the current culture, so a comma decimal separator
-                    // would break the list.
-                    var newBBoxText = minx + "," + miny + "," + maxx + "," + maxy;
+                    // Doubles are written with the invariant culture, so the list keeps its
+                    // comma separators.
+                    var newBBoxText = minx.ToString(CultureInfo.InvariantCulture) + "," + miny.ToString(CultureInfo.InvariantCulture) + "," + maxx.ToString(CultureInfo.InvariantCulture) + "," + maxy.ToString(CultureInfo.InvariantCulture);
 
                     // Replace changes every occurrence of the original bbox text in the URI.
                     var newRequestUri = requestUri.Replace(bboxText, newBBoxText);
 
-                    e.WebRequest = WebRequest.Create(newRequestUri);
+                    var newRequest = WebRequest.Create(newRequestUri);
+                    newRequest.Proxy = e.WebRequest.Proxy;
+                    newRequest.Credentials = e.WebRequest.Credentials;
+                    e.WebRequest = newRequest;
                 }
             }
         }
@@ -540,21 +544,24 @@ namespace Core.Map
 
                 if (bboxes.Length == 4)
                 {
-                    var maxx = double.Parse(bboxes[2]);
-                    var minx = double.Parse(bboxes[0]);
-                    var maxy = double.Parse(bboxes[3]);
-                    var miny = double.Parse(bboxes[1]);
+                    var maxx = double.Parse(bboxes[2], CultureInfo.InvariantCulture);
+                    var minx = double.Parse(bboxes[0], CultureInfo.InvariantCulture);
+                    var maxy = double.Parse(bboxes[3], CultureInfo.InvariantCulture);
+                    var miny = double.Parse(bboxes[1], CultureInfo.InvariantCulture);
 
                     maxx = maxx > maxLon ? maxLon : maxx;
                     minx = minx < minLon ? minLon : minx;
                     maxy = maxy > maxLat ? maxLat : maxy;
                     miny = miny < minLat ? minLat : miny;
 
-                    var newBBoxText = minx + "," + miny + "," + maxx + "," + maxy;
+                    var newBBoxText = minx.ToString(CultureInfo.InvariantCulture) + "," + miny.ToString(CultureInfo.InvariantCulture) + "," + maxx.ToString(CultureInfo.InvariantCulture) + "," + maxy.ToString(CultureInfo.InvariantCulture);
 
                     var newRequestUri = requestUri.Replace(bboxText, newBBoxText);
 
-                    e.WebRequest = WebRequest.Create(newRequestUri);
+                    var newRequest = WebRequest.Create(newRequestUri);
+                    newRequest.Proxy = e.WebRequest.Proxy;
+                    newRequest.Credentials = e.WebRequest.Credentials;
+                    e.WebRequest = newRequest;
                 }
             }
         }
