@@ -89,22 +89,21 @@ namespace Core.Map.Overlays
         public MeasurementType MeasurementType { get; private set; }
 
         /// <summary>
-        /// With convert true, amounts above 1000 switch to km or km²; at or below 1000 they stay in
-        /// m or m². Example: 2500 m gives "3 km", since "n0" drops the decimals kept by Round.
+        /// With convert true, lengths above 1000 m switch to km and areas above 1,000,000 m² switch
+        /// to km²; smaller amounts stay in m or m². Example: 2500 m gives "2.50 km".
         /// </summary>
         public string ToMetricString(bool convert)
         {
             if (convert)
             {
-                // The same 1000 threshold applies to areas, so 1500 m² becomes "0 km²" after
-                // dividing by 1,000,000.
-                if (MetersAmount > 1000)
+                // Areas use a 1,000,000 m² threshold, matching the divisor to km².
+                if (MeasurementType == MeasurementType.Area ? MetersAmount > 1000000 : MetersAmount > 1000)
                 {
                     if (MeasurementType == MeasurementType.Area)
                     {
-                        return string.Format("{0:n0}", System.Math.Round((MetersAmount / 1000000), 2)) + " km²";
+                        return string.Format("{0:n2}", System.Math.Round((MetersAmount / 1000000), 2)) + " km²";
                     }
-                    return string.Format("{0:n0}", System.Math.Round((MetersAmount / 1000), 2)) + " km";
+                    return string.Format("{0:n2}", System.Math.Round((MetersAmount / 1000), 2)) + " km";
                 }
             }
             return string.Format("{0:n0}", System.Math.Round(MetersAmount, 2)) + (MeasurementType == MeasurementType.Area ? " m²" : " m");
@@ -114,13 +113,16 @@ namespace Core.Map.Overlays
         {
             const double feetPerMeter = 3.2808399;
             const double feetPerMile = 5280;
-            var feetAmount = MetersAmount * feetPerMeter;
-            // Switches to miles only above 5280 ft; 2000 m is about 6562 ft, shown as "1 mi".
-            if (convert && feetAmount > feetPerMile)
+            var isArea = MeasurementType == MeasurementType.Area;
+            var feetAmount = isArea ? MetersAmount * feetPerMeter * feetPerMeter : MetersAmount * feetPerMeter;
+            var feetPerUnit = isArea ? feetPerMile * feetPerMile : feetPerMile;
+            // Switches to miles only above one mile (or square mile); 2000 m is about 6562 ft,
+            // shown as "1.24 mi".
+            if (convert && feetAmount > feetPerUnit)
             {
-                return string.Format("{0:n0}", System.Math.Round(feetAmount / feetPerMile, 2)) + " mi";
+                return string.Format("{0:n2}", System.Math.Round(feetAmount / feetPerUnit, 2)) + (isArea ? " mi²" : " mi");
             }
-            return string.Format("{0:n0}", System.Math.Round(feetAmount, 2)) + " ft";
+            return string.Format("{0:n0}", System.Math.Round(feetAmount, 2)) + (isArea ? " ft²" : " ft");
         }
     }
 
