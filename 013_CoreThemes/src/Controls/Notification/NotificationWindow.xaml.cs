@@ -36,6 +36,8 @@ namespace Core.Themes.Controls.Notification {
         /// </summary>
         public void PositionChange() {
             var win = Owner.PointToScreen(new Point(0, 0));
+            var source = PresentationSource.FromVisual(Owner);
+            if (source?.CompositionTarget != null) win = source.CompositionTarget.TransformFromDevice.Transform(win);
             // Forces Normal so explicit Left, Top, Width and Height take effect even if the
             // overlay was maximized.
             WindowState = WindowState.Normal;
