@@ -1,6 +1,7 @@
 using Microsoft.Xaml.Behaviors;
 using PointMap.Wpf.Extensions;
 using System.Windows;
+using System.Windows.Input;
 
 namespace Core.Themes.Helper
 {
@@ -22,16 +23,25 @@ namespace Core.Themes.Helper
         protected override void OnDetaching()
         {
             base.AssociatedObject.Loaded -= AssociatedObject_Loaded;
+            base.AssociatedObject.MouseLeftButtonDown -= AssociatedObject_MouseLeftButtonDown;
 
             base.OnDetaching();
         }
 
         private void AssociatedObject_Loaded(object sender, RoutedEventArgs e)
         {
-            var window = AssociatedObject.FindParent<Window>();
-            // If no parent Window is found, window is null and the first press throws. Every
-            // Loaded event adds another handler.
-            base.AssociatedObject.MouseLeftButtonDown += (o, args) => { window.DragMove(); };
+            _window = AssociatedObject.FindParent<Window>();
+            // If no parent Window is found, presses are ignored. Only one handler is kept across
+            // repeated Loaded events.
+            base.AssociatedObject.MouseLeftButtonDown -= AssociatedObject_MouseLeftButtonDown;
+            base.AssociatedObject.MouseLeftButtonDown += AssociatedObject_MouseLeftButtonDown;
+        }
+
+        private Window _window;
+
+        private void AssociatedObject_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            _window?.DragMove();
         }
     }
 }
