@@ -77,7 +77,12 @@ namespace Core.Themes
                 if (_theme == value) return;
                 _theme = value;
                 if (_theme.HasValue)
-                    ThemeHelper.SetAsTheme(_theme.Value);
+                {
+                    if (ThemeHelper.CurrentTheme == _theme.Value)
+                        ThemeHelper_OnThemeChanging(this, _theme.Value);
+                    else
+                        ThemeHelper.SetAsTheme(_theme.Value);
+                }
             }
         }
 
