@@ -84,6 +84,8 @@ namespace PointMap.Tests
             Assert.Equal("payload", File.ReadAllText(Path.Combine(_server.Root, "dst.bin")));
             Assert.False(FTPHelper.CopyFile(At("missing.bin"), At("dst2.bin")));
             Assert.False(File.Exists(Path.Combine(_server.Root, "dst2.bin")));
+            // A destination folder that does not exist rejects the upload.
+            Assert.False(FTPHelper.CopyFile(At("src.bin"), At("nowhere/dst3.bin")));
         }
     }
 }

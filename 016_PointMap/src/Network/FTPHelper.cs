@@ -296,12 +296,12 @@ namespace PointMap.Network
                 Stream sourceStream = sourceResponse.GetResponseStream();
 
                 //Upload file to destination destination
-                Upload(destinationFileInfo, ToByteArray(sourceStream));
+                bool uploaded = Upload(destinationFileInfo, ToByteArray(sourceStream));
 
                 //Close source file stream.
                 sourceStream.Close();
 
-                return true;
+                return uploaded;
             }
             catch
             {
