@@ -144,7 +144,7 @@ namespace TRACC.RequirementsInstaller.Installers
                                         "Installation failed, could not install setup file. "
                                         + this.CheckerProgress.RawMessage);
                                     result = false;
-                                    break;
+                                    return result;
                                 }
                             }
                         }
@@ -153,6 +153,8 @@ namespace TRACC.RequirementsInstaller.Installers
                             this.CheckerProgress = this.ReportInternalFailureOccured(
                                 "Installation failed, could not unzip the downloaded setup file. "
                                 + this.CheckerProgress.RawMessage);
+                            result = false;
+                            break;
                         }
                     }
                 }
