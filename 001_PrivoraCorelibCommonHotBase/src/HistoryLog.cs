@@ -60,7 +60,7 @@ namespace Privora.Corelib.Common.HotBase
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Tuple.Create(LogTime, Message, CallerId).GetHashCode();
         }
 
         /// <summary>

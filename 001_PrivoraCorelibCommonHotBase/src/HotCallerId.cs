@@ -43,7 +43,7 @@ namespace Privora.Corelib.Common.HotBase
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Tuple.Create(Name, FilePath, LineNumber).GetHashCode();
         }
 
         public override IEnumerable<HotParam> GetState()
