@@ -120,8 +120,9 @@ namespace Core.Contract.Sources
             if (factor <= 0 || values.Count == 0) return null;
 
             var min = values.Min();
-            var interval = Math.Round((values.Max() - min) / factor, 5);
-            return Enumerable.Range(0, factor).Select(i => new RangeFilter(this, min + i * interval, min + (i + 1) * interval)
+            var max = values.Max();
+            var interval = Math.Round((max - min) / factor, 5);
+            return Enumerable.Range(0, factor).Select(i => new RangeFilter(this, min + i * interval, i == factor - 1 ? max : min + (i + 1) * interval)
             {
                 IsUpperValueLessThanOrEqualTo = i == factor - 1
             }).ToArray();
