@@ -1,45 +1,44 @@
-using System;
-using System.Threading.Tasks;
+using Core.Common.Enumerations;
 using Core.Contract.Sector;
-using Core.Contract.Sources;
-using Core.Themes.Controls.Notification;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 
 namespace Core.Contract.Interfaces
 {
-    public class ProgressInfo
+    /// <summary>
+    /// A map layer whose features can be grouped into sectors by value, range, filter or script.
+    /// </summary>
+    public interface IFilterable : IMapVisual
     {
-        public IDataProcessor DataProcessor { get; set; }
-        public string Title { get; set; }
-        public string Message { get; set; }
-    }
+        FilterType FilterType { get; set; }
 
-    public static class FilterableExtension
-    {
+        ObservableCollection<Sector.Sector> Sectors { get; set; }
+
+        bool HasSectors { get; }
+
+        string TableName { get; }
+
+        Column Column { get; set; }
+
         /// <summary>
-        /// Initialize data base on sectors. Which means initialize all records belongs to sectors.
+        /// Builds one group for each distinct value in the given column.
         /// </summary>
-        /// <param name="iFilterable"></param>
-        /// <returns></returns>
-        public static Task InitializeAllSectorsAsync(this IFilterable iFilterable)
-        {
-            return Task.Run(() =>
-            {
-                var vs = iFilterable as VectorSource;
-                if (vs == null) return;
+        ValueFilter[] CreateValueGroups(Column column);
 
-                // The source is initialised before its sectors, which are then initialised one at
-                // a time in order.
-                vs.Initialise();
+        /// <summary>
+        /// Splits the column's values into ranges; factor controls how they are divided.
+        /// </summary>
+        RangeFilter[] CreateRangeGroups(Column column, int factor);
 
-                var notifyId = Guid.NewGuid();
-                foreach (var sector in iFilterable.Sectors)
-                {
-                    NotificationHelper.NotifyBusy(notifyId, "Initializing " + vs.DisplayName + ": " + sector.DisplayName, "");
-                    sector.Initialise(false);
-                }
+        /// <summary>
+        /// Adds a filter group built from column, operator and value to the given list and returns
+        /// the list.
+        /// </summary>
+        List<FilterFilter> CreateFilterGroups(List<FilterFilter> filterList, Column column, string filterOperator, string value);
 
-                NotificationHelper.ReleaseBusy(notifyId);
-            });
-        }
+        /// <summary>
+        /// Adds a group for the given script to the list and returns the list.
+        /// </summary>
+        List<ScriptFilter> CreateScriptGroups(List<ScriptFilter> scriptList, string script);
     }
 }
