@@ -8,7 +8,7 @@ using Xunit;
 public class HotBaseTests
 {
     [Fact]
-    public void Job1_StateClonesHistoryLifetimeCommandsAndExceptionReport()
+    public void StateClonesHistoryLifetimeCommandsAndExceptionReport()
     {
         var logger = new HistoryLogger();
         logger.Log("first", HistoryLogLevel.Warning);

@@ -10,7 +10,7 @@ using Xunit;
 public class ServicesCommonTests
 {
     [Fact]
-    public void Job2_EnvironmentFacts()
+    public void EnvironmentFacts()
     {
         using var environment = new EnvironmentService();
         Assert.True(environment.IsLinux() ^ environment.IsWindows() ^ environment.IsOSX());
@@ -24,7 +24,7 @@ public class ServicesCommonTests
     }
 
     [Fact]
-    public async Task Job3_DevicesAddressesAndPing()
+    public async Task DevicesAddressesAndPing()
     {
         using var devices = new DevicesService { InternetCheckHost = "127.0.0.1" };
         var cpu = Assert.Single(devices.GetCPUs(withRefreshing: true, includePercentProcessorTime: false));

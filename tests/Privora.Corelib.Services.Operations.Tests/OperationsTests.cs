@@ -26,7 +26,7 @@ public class OperationsTests : IDisposable
     private static DevicesService LocalDevices() => new DevicesService { InternetCheckHost = "127.0.0.1" };
 
     [Fact]
-    public async Task Job4_CopyFileWithProgress()
+    public async Task CopyFileWithProgress()
     {
         var source = PathOf("source.bin");
         File.WriteAllBytes(source, Enumerable.Range(0, 100).Select(x => (byte)x).ToArray());
@@ -54,7 +54,7 @@ public class OperationsTests : IDisposable
     }
 
     [Fact]
-    public async Task Job5_DownloadFromLocalWebServer()
+    public async Task DownloadFromLocalWebServer()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -81,7 +81,7 @@ public class OperationsTests : IDisposable
     }
 
     [Fact]
-    public async Task Job6_SendFeedbackMailToPickupFolder()
+    public async Task SendFeedbackMailToPickupFolder()
     {
         var pickup = Directory.CreateDirectory(PathOf("mail")).FullName;
         File.WriteAllText(PathOf("log.txt"), "log");
@@ -105,7 +105,7 @@ public class OperationsTests : IDisposable
     }
 
     [Fact]
-    public async Task Job7_RunSetupProgramWithSuccessAndFailureExitCodes()
+    public async Task RunSetupProgramWithSuccessAndFailureExitCodes()
     {
         using var service = new SetupInstallerService();
         SetupInstallerInput Input(string script) =>
@@ -129,7 +129,7 @@ public class OperationsTests : IDisposable
     }
 
     [Fact]
-    public async Task Job8_ZipFolderWithPasswordAndUnzipIt()
+    public async Task ZipFolderWithPasswordAndUnzipIt()
     {
         using var service = new ZipService();
         var zipped = await service.ZipAsync(ZipInputOfSourceFolder(), CancellationToken.None);
