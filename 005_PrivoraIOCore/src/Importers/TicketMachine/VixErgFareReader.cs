@@ -94,14 +94,14 @@ namespace Privora.IO.Core.Importers.TicketMachine
                                 continue;
                             }
 
-                        // Decimals or values beyond the short range are reported as invalid cells.
-                        short parsedFare = 0;
-                        if (from.IsNumeric() && !short.TryParse(from, out parsedFare))
+                        // A numeric cell that is not a whole number is recorded and skipped
+                        // before the range checks below run.
+                        int fare = 0;
+                        if (from.IsNumeric() && !int.TryParse(from, out fare))
                         {
-                            Exceptions.Add(new InvalidCellException(FileName, sheetName, "Fare Price - invalid number", i, jj, from));
+                            Exceptions.Add(new InvalidCellException(FileName, sheetName, "Fare Price - not a whole number", i, jj, from));
                             continue;
                         }
-                        int fare = parsedFare;
 
                         if (fare > 1000)
                         {
