@@ -246,7 +246,11 @@ namespace Core.Init
             Mapper.CreateMap<RouteDirection, CIF.Lite.RouteDirection>().IgnoreAllNonExisting();
             Mapper.CreateMap<RouteHeader, CIF.Lite.RouteHeader>().IgnoreAllNonExisting();
             Mapper.CreateMap<RouteStop, CIF.Lite.RouteStop>().IgnoreAllNonExisting();
-            Mapper.CreateMap<TripHeader, CIF.Lite.TripHeader>().IgnoreAllNonExisting();
+            // A missing start or end date is exported as the widest window, MinValue to MaxValue.
+            Mapper.CreateMap<TripHeader, CIF.Lite.TripHeader>()
+                .ForMember(trip => trip.StartDate, opt => opt.NullSubstitute(DateTime.MinValue))
+                .ForMember(trip => trip.EndDate, opt => opt.NullSubstitute(DateTime.MaxValue))
+                .IgnoreAllNonExisting();
             Mapper.CreateMap<TripTime, CIF.Lite.TripTime>().IgnoreAllNonExisting();
             Mapper.CreateMap<ComparedResult, Result>().IgnoreAllNonExisting();
             Mapper.CreateMap<Result, ComparedResult>().IgnoreAllNonExisting();

@@ -731,12 +731,11 @@ namespace Core.Map
 
         public void ActivateDrawingMode()
         {
-            // The features are copied to an array before ClearSelection. DrawnFeatures is assigned
-            // the same collection instance as SelectedFeatures, so clearing the selection empties
-            // it as well, and only the copy survives.
+            // The features are copied to an array before ClearSelection. DrawnFeatures gets a
+            // collection of its own holding them, so clearing the selection leaves it as it is.
             Feature[] deselectedFeatures = SelectedFeatures.ToArray();
 
-            DrawnFeatures = SelectedFeatures;
+            DrawnFeatures = new FeatureCollection(deselectedFeatures, SelectedFeatures.Columns);
 
             ClearSelection();
 
@@ -1050,11 +1049,15 @@ namespace Core.Map
             MapCache.RemoveCache(source);
 
             overlay = CreateLayerOverlay(source);            
-            Overlays.Add(source.Id, overlay);
+            // A raster overlay goes back beneath the others, as when it was added.
+            if (source is RasterSource)
+                Overlays.Insert(0, source.Id, overlay);
+            else
+                Overlays.Add(source.Id, overlay);
 
 
-            // Only vector sources get layers back here. A sectored source gets one layer per
-            // sector; any other vector source gets its single feature layer.
+            // A sectored source gets one layer per sector; any other vector source gets its
+            // single feature layer, and a raster source its image layers.
             var vectorSource = source as VectorSource;
             if (vectorSource != null)
             {
@@ -1069,6 +1072,14 @@ namespace Core.Map
                 {
                     vectorSource.FeatureLayer.ZoomLevelSet = vectorSource.GetZoomLevelSet();
                     overlay.Layers.Add(vectorSource.Id, vectorSource.FeatureLayer);
+                }
+            }
+            else if (source is RasterSource rasterSource)
+            {
+                rasterSource.Initialise();
+                foreach (var nativeImageRasterLayer in rasterSource.NativeImageRasterLayers)
+                {
+                    overlay.Layers.Add(nativeImageRasterLayer);
                 }
             }
 
@@ -1212,9 +1223,9 @@ namespace Core.Map
         /// <summary>
         /// Returns the feature of the selection source nearest to the point, or null when position
         /// is null. It throws when there is no selection source, and that check runs before the
-        /// null check on position.
+        /// null check on position. isRetry is set on the one retry after a SQL geometry error.
         /// </summary>
-        public FeatureCollection Select(PointShape position)
+        public FeatureCollection Select(PointShape position, bool isRetry = false)
         {
             if (_selectionSource == null)
             {
@@ -1258,9 +1269,10 @@ namespace Core.Map
             catch(Exception ex)
             {
                 // When the innermost exception carries the SQL geometry message, the whole select
-                // runs again from the start; any other failure is wrapped in CoreGenericException.
-                if (IsSqlTypeGeometryException(ex))
-                    return Select(position);
+                // runs once more from the start; any other failure, or the same one again, is
+                // wrapped in CoreGenericException.
+                if (IsSqlTypeGeometryException(ex) && !isRetry)
+                    return Select(position, true);
                 else
                 throw new CoreGenericException(ex.Message, Edition.Spitfire, ex, false);
             }
@@ -1290,7 +1302,7 @@ namespace Core.Map
         /// Each shape is queried in turn, and its results are appended to one collection. An empty
         /// array returns an empty collection whose Columns is null.
         /// </summary>
-        public FeatureCollection Select(Feature[] shapeFeatures)
+        public FeatureCollection Select(Feature[] shapeFeatures, bool isRetry = false)
         {
             if (_selectionSource == null)
             {
@@ -1353,8 +1365,8 @@ namespace Core.Map
                 }
                 catch (Exception e)
                 {
-                    if (IsSqlTypeGeometryException(e))
-                        return Select(shapeFeatures);
+                    if (IsSqlTypeGeometryException(e) && !isRetry)
+                        return Select(shapeFeatures, true);
                         else
                     throw new CoreGenericException(e.Message, Edition.Spitfire, e, false);
                 }
@@ -1387,7 +1399,7 @@ namespace Core.Map
         /// <param name="position"></param>
         /// <param name="boundaryLayer"></param>
         /// <returns></returns>
-        public FeatureCollection Select(PointShape position, FeatureLayer boundaryLayer)  
+        public FeatureCollection Select(PointShape position, FeatureLayer boundaryLayer, bool isRetry = false)  
         {
             if (boundaryLayer == null)
             {
@@ -1412,8 +1424,8 @@ namespace Core.Map
             }
             catch (Exception e)
             {
-                if (IsSqlTypeGeometryException(e))
-                    return Select(position, boundaryLayer);
+                if (IsSqlTypeGeometryException(e) && !isRetry)
+                    return Select(position, boundaryLayer, true);
                 else
                     throw new CoreGenericException(e.Message, Edition.Spitfire, e, false);
             }
@@ -2263,9 +2275,15 @@ namespace Core.Map
                             // are selected.
                             IsManipulationEnabled = false;
                             Mouse.OverrideCursor = Cursors.Wait;
-                        await SelectFeatures(features);
-                        Mouse.OverrideCursor = null;
-                        IsManipulationEnabled = true;
+                        try
+                        {
+                            await SelectFeatures(features);
+                        }
+                        finally
+                        {
+                            Mouse.OverrideCursor = null;
+                            IsManipulationEnabled = true;
+                        }
                         break;
                     }
                     case InteractionMode.Draw:

@@ -30,6 +30,25 @@ namespace Core.Contract.Tests
         }
 
         [Fact]
+        public void RoadLayerFilterQuotesTheStyledRoadClassesUpToTheLevelTheyApplyTo()
+        {
+            var style = new ValueStyle { ColumnName = "Class" };
+            style.ValueItems.Add(new ValueItem { Value = "A Road" });
+            style.ValueItems.Add(new ValueItem { Value = "B Road" });
+            var levels = new ZoomLevelSet();
+            levels.ZoomLevel01.CustomStyles.Add(style);
+            levels.ZoomLevel01.ApplyUntilZoomLevel = ApplyUntilZoomLevel.Level02;
+            var source = new ITNSqlFeatureSource("Server=.", "Roads", "Id", DatabaseConnectionMode.Pooled);
+
+            source.InitWhereClausesForZoomLevels(levels);
+
+            source.SetZoomLevel(1);
+            Assert.Equal("Where (Class='A Road' OR Class='B Road')", source.WhereClause);
+            source.SetZoomLevel(2);
+            Assert.Equal("", source.WhereClause);
+        }
+
+        [Fact]
         public void ExtentCoversEverySource()
         {
             var first = Roads();

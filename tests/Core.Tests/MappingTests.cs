@@ -47,6 +47,7 @@ namespace Core.Tests
             var trip = new TripHeader { PTNetworkId = 1, TripHeaderId = 3, RouteHeaderId = 2, Code = "T3", Monday = "1", Sunday = "0", VehicleType = 1, StartDate = new DateTime(2024, 1, 1) };
             var cifTrip = Mapper.Map<CIF.Lite.TripHeader>(trip);
             Assert.Equal((CIF.Lite.VehicleType.Bus, 2, "1"), (cifTrip.VehicleType, cifTrip.RouteHeaderId, cifTrip.Monday));
+            Assert.Equal((new DateTime(2024, 1, 1), DateTime.MaxValue), (cifTrip.StartDate, cifTrip.EndDate));
             var tripBack = Mapper.Map<TripHeader>(cifTrip);
             Assert.Equal((3, 1, new DateTime(2024, 1, 1), "0"), (tripBack.TripHeaderId, tripBack.VehicleType, tripBack.StartDate.Value, tripBack.Sunday));
         }

@@ -29,6 +29,7 @@ namespace PointMap.Tests
             {
                 Assert.Equal("Point(1.5 2.25)", new PrivoraPoint(1.5, 2.25).LocationWKT);
                 Assert.Equal("Point(1.5 2.25 -3.5)", new PrivoraPoint(1.5, 2.25, -3.5).LocationWKT);
+                Assert.Equal("Point(1.5 2.25 -3.5)", new PrivoraPoint(1.5, 2.25, -3.5).ShadowCopy().LocationWKT);
             }
             finally
             {

@@ -79,8 +79,8 @@ namespace Core.Contract.Sources
                 if (currentZoomLevel.CustomStyles.OfType<ValueStyle>().Any())
                 {
                     // Each value style becomes an OR group, and the groups are combined with AND.
-                    // Example: ColumnName "Nature", values 1 and 2 give "Where (Nature=1 OR
-                    // Nature=2)".
+                    // Example: ColumnName "Nature", values 1 and 2 give "Where (Nature='1' OR
+                    // Nature='2')".
                     var whereClauses = "Where " + string.Join(" AND ", currentZoomLevel.CustomStyles.OfType<ValueStyle>().Select(WhereClauseBuilder));
 
                     _whereClauses[i - 1] = whereClauses;
@@ -110,9 +110,9 @@ namespace Core.Contract.Sources
         {
             if (valueStyle.ValueItems.Any())
             {
-                // Values are inserted without quotes, so text values must already be valid SQL
-                // literals.
-                return "(" + string.Join(" OR ", valueStyle.ValueItems.Select(i => valueStyle.ColumnName + "=" + i.Value)) + ")";
+                // Each value is written as a quoted SQL literal with its quotes doubled; SQL Server
+                // converts it to the column's type, so numeric columns compare as before.
+                return "(" + string.Join(" OR ", valueStyle.ValueItems.Select(i => valueStyle.ColumnName + "='" + i.Value.Replace("'", "''") + "'")) + ")";
             }
 
             return "";

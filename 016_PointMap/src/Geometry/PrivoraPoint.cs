@@ -207,8 +207,7 @@ namespace PointMap.Geometry
 
         public PrivoraPoint ShadowCopy()
         {
-            // Z and Is3D are not copied, so a 3D point becomes 2D with Z set to 0.
-            return new PrivoraPoint() { Id = this.Id, XCoord = this.XCoord, YCoord = this.YCoord }; 
+            return new PrivoraPoint() { Id = this.Id, XCoord = this.XCoord, YCoord = this.YCoord, Z = this.Z, Is3D = this.Is3D }; 
         }
         #endregion
     }
