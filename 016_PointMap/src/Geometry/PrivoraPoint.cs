@@ -207,7 +207,7 @@ namespace PointMap.Geometry
 
         public PrivoraPoint ShadowCopy()
         {
-            return new PrivoraPoint() { Id = this.Id, XCoord = this.XCoord, YCoord = this.YCoord, Z = this.Z, Is3D = this.Is3D }; 
+            return new PrivoraPoint(this);
         }
         #endregion
     }
